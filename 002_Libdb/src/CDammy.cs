@@ -1,0 +1,9 @@
+namespace Libdb
+{
+	public class CDammy
+	{
+		public CDammy()
+		{
+		}
+	}
+}
