@@ -5,18 +5,6 @@ using System.Windows.Forms;
 
 namespace Libdb
 {
-	// placeholder: issue 3
-	public class frmAdAppSetting : Form { }
-	// placeholder: issue 3
-	public class frmTop : Form { }
-	// placeholder: issue 3
-	public class frmVersionInfo : Form { }
-	// placeholder: issue 3
-	public class frmAdKigenSetting : Form { }
-	// placeholder: issue 4
-	public class frmKashi : Form { }
-	// placeholder: issue 4
-	public class frmHenkyaku : Form { }
 	// placeholder: issue 5
 	public class frmSearch : Form { }
 	// placeholder: issue 6
@@ -39,8 +27,6 @@ namespace Libdb
 	public class frmAdKounyuhi : Form { }
 	// placeholder: issue 8
 	public class frmAdNendoSassu : Form { }
-	// placeholder: issue 3
-	public class frmInputBox : Form { public TextBox txtInput = new TextBox(); public frmInputBox(string p, string c, char ch) { } }
 	// placeholder: issue 5
 	public class frmEntyo : Form { public void myOpenForm(Form parent) { } }
 	// placeholder: issue 5

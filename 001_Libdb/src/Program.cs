@@ -961,13 +961,17 @@ namespace Libdb
 
         /// <summary>
         /// KeyPreview is set on this form, so F9 and F11 reach this handler even while an MDI child
-        /// has focus. F10 is handled in ProcessKeyPreview instead.
+        /// has focus. F10 is handled in ProcessKeyPreview where it comes as WM_SYSKEYDOWN, and here
+        /// where it comes as an ordinary key press.
         /// </summary>
         private void Form1_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
         {
             switch( e.KeyCode){
                 case Keys.F9:
                     this.ShowKashidashiDialog();
+                    break;
+                case Keys.F10:
+                    this.ShowHenkyakuDialog();
                     break;
                 case Keys.F11:
                     Cursor.Current = Cursors.WaitCursor;
