@@ -5,8 +5,6 @@ using System.Windows.Forms;
 
 namespace Libdb
 {
-	// placeholder: issue 5
-	public class frmSearch : Form { }
 	// placeholder: issue 6
 	public class frmAdTosyoJohoKanri : Form { }
 	// placeholder: issue 6
@@ -27,12 +25,6 @@ namespace Libdb
 	public class frmAdKounyuhi : Form { }
 	// placeholder: issue 8
 	public class frmAdNendoSassu : Form { }
-	// placeholder: issue 5
-	public class frmEntyo : Form { public void myOpenForm(Form parent) { } }
-	// placeholder: issue 5
-	public class frmYoyakuCancel : Form { public void myOpenForm(Form parent) { } }
-	// placeholder: issue 5
-	public class CCommandLineParser { public static bool SearchOnly() { return false; } }
 	// placeholder: issue 6
 	public class frmMLMessage : Form { public frmMLMessage(string t) { } public void AppendText(string s) { } }
 	// placeholder: issue 9
