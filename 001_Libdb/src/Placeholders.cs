@@ -5,12 +5,6 @@ using System.Windows.Forms;
 
 namespace Libdb
 {
-	// placeholder: issue 6
-	public class frmAdTosyoJohoKanri : Form { }
-	// placeholder: issue 6
-	public class frmAdZosyoadd : Form { }
-	// placeholder: issue 6
-	public class frmAdZosyoTenken : Form { }
 	// placeholder: issue 7
 	public class frmAdUserInfo : Form { }
 	// placeholder: issue 7
@@ -25,8 +19,6 @@ namespace Libdb
 	public class frmAdKounyuhi : Form { }
 	// placeholder: issue 8
 	public class frmAdNendoSassu : Form { }
-	// placeholder: issue 6
-	public class frmMLMessage : Form { public frmMLMessage(string t) { } public void AppendText(string s) { } }
 	// placeholder: issue 9
 	public class CThreadWork { public CThreadWork(OleDbConnection c) { } public void CompactDatabase() { } public void CreateSearchTable() { } }
 	// placeholder: issue 10
