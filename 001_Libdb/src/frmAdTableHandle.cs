@@ -1,0 +1,50 @@
+using System;
+using System.Data;
+using System.Data.OleDb;
+using System.Windows.Forms;
+using Libdb;
+
+namespace TableHandle
+{
+	/// <summary>
+	/// テーブル編集。表全体を表示し、編集した内容を保存する。
+	/// </summary>
+	public class frmAdTableHandle : frmAdTable
+	{
+		/// <summary>編集できる表。T_はそのままの名前か頭のT_を除いた名前、K_は選択用(…)。</summary>
+		public enum TableNames { T_蔵書, T_図書館利用者, T_貸出記録, T_予約状況, T_利用者住所, K_蔵書種別, K_出版社, K_年号, K_叢書注記, K_区別, K_所在, K_テーマ, K_組, K_性別, K_学年, T_分類番号, T_配架位置, T_統計基本, T_蔵書点検, T_検索テーブル }
+
+		private OleDbDataAdapter da;
+
+		public frmAdTableHandle(string connString, TableNames table, Form owner) : base(new DataTable(), TableName(table))
+		{
+			this.Owner = owner;
+			this.dataGrid1.ReadOnly = false;
+			da = new OleDbDataAdapter("SELECT * FROM [" + TableName(table) + "]", new OleDbConnection(connString));
+			OleDbCommandBuilder builder = new OleDbCommandBuilder(da);
+			builder.QuotePrefix = "[";
+			builder.QuoteSuffix = "]";
+			da.Fill(this.table);
+			AddToPanel(NewButton("保存", this.btnSave_Click));
+		}
+
+		public static string TableName(TableNames table)
+		{
+			string name = table.ToString();
+			if (name.StartsWith("K_")) return "選択用(" + name.Substring(2) + ")";
+			if (table == TableNames.T_予約状況) return "予約記録";
+			if (table <= TableNames.T_利用者住所) return name.Substring(2);
+			return name;
+		}
+
+		private void btnSave_Click(object sender, EventArgs e)
+		{
+			try{
+				da.Update(this.table);
+				MessageBox.Show("保存しました");
+			}catch(Exception ex){
+				MessageBox.Show("保存できませんでした\n\n" + ex.Message);
+			}
+		}
+	}
+}
