@@ -204,6 +204,9 @@ namespace System.Data.OleDb
 		{
 			object v = inner.GetValue(ordinal);
 			Type t = GetFieldType(ordinal);
+			// A date read through MAX or MIN has no declared type; it comes back as the text it is kept as.
+			if (v is string && string.IsNullOrEmpty(inner.GetDataTypeName(ordinal)) && Regex.IsMatch((string)v, @"^\d{4}-\d\d-\d\d \d\d:\d\d:\d\d$"))
+				return DateTime.Parse((string)v, CultureInfo.InvariantCulture);
 			if (v is DBNull || v.GetType() == t) return Jet(v);
 			if (t == typeof(DateTime) && v is string) return DateTime.Parse((string)v, CultureInfo.InvariantCulture);
 			try { return Convert.ChangeType(v, t, CultureInfo.InvariantCulture); } catch { return Jet(v); }

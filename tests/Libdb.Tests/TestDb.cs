@@ -1,6 +1,8 @@
 extern alias libdb;
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 using libdb::Libdb;
 using OleDbConnection = libdb::System.Data.OleDb.OleDbConnection;
@@ -70,23 +72,67 @@ namespace Libdb.Tests
 			Exec("INSERT INTO 図書館利用者 (利用者番号, 氏名, 学年, 組, 番号, 性別, 現在貸出冊数) VALUES (?, ?, ?, ?, 1, 0, 0)", no, name, grade, kumi);
 		}
 
-		/// <summary>Closes the message box that the code under test opens, and returns its text.</summary>
-		public static string CloseNextMessage(Action action)
+		public void SetLoanRules(int sassu, int kigen)
 		{
-			string text = null;
-			Timer t = new Timer { Interval = 300 };
+			CAppSetting s = new CAppSetting();
+			s.LoadAppSetting();
+			s.KashidashiSassu = sassu;
+			s.KashidashiKigen = kigen;
+			s.SaveAppSetting();
+		}
+
+		/// <summary>A private field of a form.</summary>
+		public static T Get<T>(object o, string name)
+		{
+			return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(o);
+		}
+
+		/// <summary>Calls a private method of a form, its handlers included.</summary>
+		public static object Call(object o, string name, params object[] args)
+		{
+			for (Type t = o.GetType(); t != null; t = t.BaseType)
+			{
+				MethodInfo m = t.GetMethod(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+				if (m != null) return m.Invoke(o, args);
+			}
+			throw new MissingMethodException(name);
+		}
+
+		public static void Click(object form, string handler) { Call(form, handler, form, EventArgs.Empty); }
+
+		public static void Enter(object form, string textBox, string text, string handler)
+		{
+			Get<TextBox>(form, textBox).Text = text;
+			Call(form, handler, form, new KeyEventArgs(Keys.Enter));
+		}
+
+		/// <summary>
+		/// Runs the action; each modal window it opens is handed in turn to the next answer, which must
+		/// close it. Returns the texts of the windows (a message box's message), in order.
+		/// </summary>
+		public static List<string> Dialogs(Action action, params Action<Form>[] answers)
+		{
+			List<string> texts = new List<string>();
+			List<Form> seen = new List<Form>();
+			Timer t = new Timer { Interval = 200 };
 			t.Tick += (s, e) =>
 			{
 				Form f = Application.OpenForms.Count > 0 ? Application.OpenForms[Application.OpenForms.Count - 1] : null;
-				if (f == null || !f.Modal) return;
-				t.Stop();
-				foreach (Control c in f.Controls) text += c.Text;
-				f.Close();
+				if (f == null || !f.Modal || seen.Contains(f)) return;
+				seen.Add(f);
+				FieldInfo message = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+				texts.Add(message != null ? (string)message.GetValue(f) : f.Text);
+				if (texts.Count <= answers.Length) answers[texts.Count - 1](f); else f.Close();
 			};
 			t.Start();
-			action();
-			t.Stop();
-			return text;
+			try { action(); } finally { t.Stop(); }
+			return texts;
+		}
+
+		/// <summary>Runs the action and returns the text of each message box it showed, closing them.</summary>
+		public static string Messages(Action action)
+		{
+			return string.Join("|", Dialogs(action));
 		}
 
 		public void Dispose()
