@@ -1,0 +1,76 @@
+extern alias libdb;
+using System;
+using System.Data;
+using System.IO;
+using System.Windows.Forms;
+using libdb::Libdb;
+using libdb::TableHandle;
+using Xunit;
+using OleDbConnection = libdb::System.Data.OleDb.OleDbConnection;
+
+namespace Libdb.Tests
+{
+	/// <summary>Table editing and maintenance (frmAdTableHandle, CThreadWork).</summary>
+	public class MaintenanceTests
+	{
+		[Fact]
+		public void EveryTableEntryOpensItsTableAndAnEditedChoiceListIsSaved()
+		{
+			using (TestDb db = new TestDb())
+			{
+				foreach (frmAdTableHandle.TableNames name in Enum.GetValues(typeof(frmAdTableHandle.TableNames)))
+					new frmAdTableHandle(CCounterWork.GetConnString(), name, null).Dispose();
+				frmAdTableHandle f = new frmAdTableHandle(CCounterWork.GetConnString(), frmAdTableHandle.TableNames.K_所在, null);
+				Assert.Equal("選択用(所在)", f.Text);
+				DataTable dt = TestDb.Get<DataTable>(f, "table");
+				dt.Rows.Add("書庫");
+				dt.Rows.Add("閲覧室");
+				TestDb.Messages(() => TestDb.Click(f, "btnSave_Click"));
+				dt.Rows[0]["所在"] = "第二書庫";
+				TestDb.Messages(() => TestDb.Click(f, "btnSave_Click"));
+				DataTable again = TestDb.Get<DataTable>(new frmAdTableHandle(CCounterWork.GetConnString(), frmAdTableHandle.TableNames.K_所在, null), "table");
+				Assert.Equal(new object[] { "第二書庫", "閲覧室" }, new[] { again.Rows[0][0], again.Rows[1][0] });
+				frmAdMakewhere where = new frmAdMakewhere();
+				TestDb.Call(where, "myInitComboDB");
+				Assert.Equal(2, TestDb.Get<ComboBox>(where, "cmbSyozai").Items.Count);
+			}
+		}
+
+		[Fact]
+		public void CompactingKeepsTheDataAndReportsALeftoverTemporaryFile()
+		{
+			using (TestDb db = new TestDb())
+			{
+				db.AddBook(1, "坊っちゃん");
+				string temp = Path.GetTempPath() + "tmp.mdb";
+				File.Delete(temp);
+				CThreadWork work = new CThreadWork(new OleDbConnection(CCounterWork.GetConnString()));
+				Assert.Equal("データベースの最適化が終了しました", TestDb.Messages(() => work.CompactDatabase()));
+				Assert.Equal("坊っちゃん", db.Scalar("SELECT 図書名 FROM 蔵書"));
+				Assert.False(File.Exists(temp));
+				File.WriteAllText(temp, "");
+				try
+				{
+					Assert.StartsWith("データベースの最適化を行うことができませんでした", TestDb.Messages(() => work.CompactDatabase()));
+				}
+				finally { File.Delete(temp); }
+			}
+		}
+
+		[Fact]
+		public void RebuildingTheSearchTableLetsSearchFindNewBooks()
+		{
+			using (TestDb db = new TestDb())
+			{
+				db.AddBook(1, "走れメロス", "太宰 治");
+				CThreadWork work = new CThreadWork(new OleDbConnection(CCounterWork.GetConnString()));
+				Assert.Equal("検索テーブルの再構築が終了しました", TestDb.Messages(() => work.CreateSearchTable()));
+				Assert.Equal("走れメロス", db.Scalar("SELECT 図書名検索用 FROM T_検索テーブル"));
+				frmSearch f = new frmSearch();
+				TestDb.Get<TextBox>(f, "txtKeyword").Text = "メロス";
+				TestDb.Click(f, "btnSearch_Click");
+				Assert.Equal(1, TestDb.Get<DataTable>(f, "dtResult").Rows.Count);
+			}
+		}
+	}
+}
