@@ -24,8 +24,15 @@ namespace TableHandle
 			OleDbCommandBuilder builder = new OleDbCommandBuilder(da);
 			builder.QuotePrefix = "[";
 			builder.QuoteSuffix = "]";
-			da.Fill(this.table);
+			Reload();
 			AddToPanel(NewButton("保存", this.btnSave_Click));
+		}
+
+		/// <summary>表を読み直す。</summary>
+		protected void Reload()
+		{
+			this.table.Clear();
+			da.Fill(this.table);
 		}
 
 		public static string TableName(TableNames table)

@@ -15,8 +15,8 @@ namespace Libdb
 		private CCounterWork work;
 		private CBBCachedTrans trans;
 		private System.Windows.Forms.Label label1;
-		public System.Windows.Forms.TextBox txtBook;
-		public System.Windows.Forms.ListView lvBooks;
+		private System.Windows.Forms.TextBox txtBook;
+		private System.Windows.Forms.ListView lvBooks;
 
 		public frmHenkyaku()
 		{

@@ -17,10 +17,10 @@ namespace Libdb
 		private long userNo = 0;
 		private System.Windows.Forms.Label label1;
 		private System.Windows.Forms.Label label2;
-		public System.Windows.Forms.TextBox txtUser;
-		public System.Windows.Forms.TextBox txtBook;
-		public System.Windows.Forms.Label lblUser;
-		public System.Windows.Forms.ListView lvBooks;
+		private System.Windows.Forms.TextBox txtUser;
+		private System.Windows.Forms.TextBox txtBook;
+		private System.Windows.Forms.Label lblUser;
+		private System.Windows.Forms.ListView lvBooks;
 
 		public frmKashi()
 		{

@@ -59,7 +59,7 @@ namespace Libdb.Tests
 				db.Work.Kashidashi(lent, 100, DateTime.Today, false);
 				db.Work.RiyosyaSassu_UpDown(100, true);
 				frmAdTosyoJohoKanri f = new frmAdTosyoJohoKanri();
-				DataTable dt = TestDb.Get<DataTable>(f, "dtZosyo");
+				DataTable dt = TestDb.Get<DataTable>(f, "table");
 				TestDb.Get<TextBox>(f, "txtFind").Text = "猫";
 				TestDb.Click(f, "btnFind_Click");
 				Assert.Equal(2, dt.Rows.Count);

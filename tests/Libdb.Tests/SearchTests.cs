@@ -71,7 +71,7 @@ namespace Libdb.Tests
 				db.Exec("INSERT INTO 予約記録 (図書登録番号, 利用者番号, 予約日) VALUES (?, 200, ?)", book, DateTime.Today);
 				frmYoyakuCancel f = new frmYoyakuCancel();
 				TestDb.Enter(f, "txtUser", "100", "txtUser_KeyDown");
-				Assert.Equal("坊っちゃん", ((DataRow)Assert.Single(TestDb.Get<DataTable>(f, "dtYoyaku").Rows))["図書名"]);
+				Assert.Equal("坊っちゃん", ((DataRow)Assert.Single(TestDb.Get<DataTable>(f, "table").Rows))["図書名"]);
 				TestDb.Click(f, "btnCancel_Click");
 				Assert.Equal(true, db.Scalar("SELECT 予約中 FROM 蔵書"));
 				TestDb.Enter(f, "txtUser", "200", "txtUser_KeyDown");

@@ -64,7 +64,7 @@ namespace Libdb.Tests
 				for (int i = 1; i <= 5; i++) db.AddUser(i, "利用者" + i, i == 5 ? "Ｇ" : "1");
 				db.Exec("INSERT INTO 利用者住所 (利用者番号, 住所1) VALUES (2, 'a'), (3, 'b')");
 				frmAdUserInfo f = new frmAdUserInfo();
-				DataTable dt = TestDb.Get<DataTable>(f, "dtUser");
+				DataTable dt = TestDb.Get<DataTable>(f, "table");
 				dt.Rows[0]["氏名"] = "改名";
 				TestDb.Messages(() => TestDb.Click(f, "btnSave_Click"));
 				Assert.Equal("改名", db.Scalar("SELECT 氏名 FROM 図書館利用者 WHERE 利用者番号 = 1"));
