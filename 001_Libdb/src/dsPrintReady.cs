@@ -20,7 +20,7 @@ namespace Libdb
 			Tables.Add(LibInfo);
 		}
 
-		/// <summary>行の型を決める表の共通部分</summary>
+		/// <summary>行の型を決める表の共通部分（dsUserPrintでも使う）</summary>
 		public class TypedTable<TRow> : DataTable, IEnumerable where TRow : DataRow
 		{
 			private readonly Func<DataRowBuilder, TRow> make;

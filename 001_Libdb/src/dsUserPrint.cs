@@ -22,9 +22,9 @@ namespace Libdb
 			this.Tables.Add(印刷リスト);
 		}
 
-		public class 印刷リストDataTable : DataTable
+		public class 印刷リストDataTable : dsPrintReady.TypedTable<印刷リストRow>
 		{
-			public 印刷リストDataTable() : base("印刷リスト")
+			public 印刷リストDataTable() : base("印刷リスト", b => new 印刷リストRow(b))
 			{
 				Columns.Add("利用者番号", typeof(int));
 				Columns.Add("氏名", typeof(string));
@@ -34,11 +34,6 @@ namespace Libdb
 				Columns.Add("バーコード", typeof(string));
 				PrimaryKey = new DataColumn[] { Columns["利用者番号"] };
 			}
-
-			public int Count { get { return Rows.Count; } }
-			public 印刷リストRow this[int index] { get { return (印刷リストRow)Rows[index]; } }
-			protected override Type GetRowType() { return typeof(印刷リストRow); }
-			protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new 印刷リストRow(builder); }
 		}
 
 		public class 印刷リストRow : DataRow
