@@ -89,5 +89,25 @@ namespace Libdb.Tests
 				f.Dispose();
 			}
 		}
+
+		[Fact]
+		public void F9AndF10OpenOneLoanAndOneReturnFormAtATime()
+		{
+			using (TestDb db = new TestDb())
+			{
+				Form1 main = new Form1();
+				main.Show();
+				foreach (Keys key in new[] { Keys.F9, Keys.F9, Keys.F10, Keys.F10 })
+					TestDb.Call(main, "Form1_KeyDown", main, new KeyEventArgs(key));
+				int kashi = 0, henkyaku = 0;
+				foreach (Form child in main.MdiChildren)
+				{
+					if (child is frmKashi && !child.IsDisposed) kashi++;
+					if (child is frmHenkyaku && !child.IsDisposed) henkyaku++;
+				}
+				Assert.Equal(new[] { 1, 1 }, new[] { kashi, henkyaku });
+				main.Close();
+			}
+		}
 	}
 }

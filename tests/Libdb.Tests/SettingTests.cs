@@ -67,5 +67,28 @@ namespace Libdb.Tests
 				Assert.Equal(new[] { 3, 10 }, new[] { s.KashidashiSassu, s.KashidashiKigen });
 			}
 		}
+
+		[Fact]
+		public void TopPageShowsTheLibraryNameAndOpensTheCounterForms()
+		{
+			using (TestDb db = new TestDb())
+			{
+				CAppSetting s = new CAppSetting();
+				s.LoadAppSetting();
+				s.LibraryName = "市立図書館";
+				s.SaveAppSetting();
+				Form1 main = new Form1();
+				main.Show();
+				frmTop top = (frmTop)Array.Find(main.MdiChildren, c => c is frmTop);
+				Assert.Equal("市立図書館", TestDb.Get<Label>(top, "lblLibName").Text);
+				TestDb.Click(top, "btnKashi_Click");
+				TestDb.Click(top, "btnHenkyaku_Click");
+				TestDb.Click(top, "btnSearch_Click");
+				foreach (Type t in new[] { typeof(frmKashi), typeof(frmHenkyaku), typeof(frmSearch) })
+					Assert.Contains(main.MdiChildren, c => c.GetType() == t);
+				Assert.Contains(Application.ProductVersion, TestDb.Get<Label>(new frmVersionInfo(), "lblVersion").Text);
+				main.Close();
+			}
+		}
 	}
 }
