@@ -69,7 +69,7 @@ namespace Libdb
 		}
 
 		/// <summary>CCounterWorkの処理を、開いた接続で行う。</summary>
-		protected static void Work(Action<CCounterWork> action)
+		internal static void Work(Action<CCounterWork> action)
 		{
 			OleDbConnection conn = new OleDbConnection(CCounterWork.GetConnString());
 			conn.Open();

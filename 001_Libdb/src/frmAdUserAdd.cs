@@ -1,5 +1,4 @@
 using System;
-using System.Data.OleDb;
 using System.Drawing;
 using System.IO;
 using System.Text;
@@ -13,7 +12,6 @@ namespace Libdb
 	public class frmAdUserAdd : System.Windows.Forms.Form
 	{
 		private static readonly string[] LABELS = { "利用者番号", "氏名", "学年", "組", "番号", "性別", "郵便番号", "住所１", "住所２", "電話番号" };
-		private OleDbConnection myConn = new OleDbConnection();
 		private System.Windows.Forms.TextBox[] txtFields = new System.Windows.Forms.TextBox[LABELS.Length];
 		private System.Windows.Forms.Button btnAdd;
 		private System.Windows.Forms.Button btnFile;
@@ -41,7 +39,6 @@ namespace Libdb
 			this.ClientSize = new System.Drawing.Size(448, 316);
 			this.Controls.AddRange(new System.Windows.Forms.Control[] { this.btnAdd, this.btnFile });
 			this.Text = "利用者追加";
-			myConn.ConnectionString = CCounterWork.GetConnString();
 		}
 
 		private static int ToInt(string text)
@@ -70,13 +67,8 @@ namespace Libdb
 			user.Address1 = txtFields[7].Text;
 			user.Address2 = txtFields[8].Text;
 			user.TelNo = txtFields[9].Text;
-			bool added;
-			myConn.Open();
-			try{
-				added = new CCounterWork(myConn).AddSingleUser(user);
-			}finally{
-				myConn.Close();
-			}
+			bool added = false;
+			frmAdTable.Work(w => added = w.AddSingleUser(user));
 			MessageBox.Show(added ? "追加しました" : "追加できませんでした（利用者番号が重複していないか確かめてください）");
 		}
 
@@ -85,15 +77,12 @@ namespace Libdb
 			OpenFileDialog dlg = new OpenFileDialog();
 			dlg.Filter = "CSV files (*.csv)|*.csv|All files (*.*)|*.*";
 			if (dlg.ShowDialog(this) != DialogResult.OK) return;
-			int count;
-			myConn.Open();
-			try{
+			int count = 0;
+			frmAdTable.Work(w => {
 				using (StreamReader sr = new StreamReader(dlg.FileName, Encoding.GetEncoding("shift_jis"))){
-					count = new CCounterWork(myConn).AddUser(sr);
+					count = w.AddUser(sr);
 				}
-			}finally{
-				myConn.Close();
-			}
+			});
 			if (count >= 0){
 				MessageBox.Show(count.ToString() + "人追加しました");
 			}

@@ -72,12 +72,7 @@ namespace Libdb
 			if (cmbHaika.SelectedValue == null) return "配架位置を選んでください";
 			DataRow book = trans.fromBarcord(barcord);
 			if (book == null) return "登録されていない図書です";
-			myConn.Open();
-			try{
-				new CCounterWork(myConn).ZosyoTenken(Convert.ToInt64(book["内部図書番号"]), Convert.ToInt32(cmbHaika.SelectedValue));
-			}finally{
-				myConn.Close();
-			}
+			frmAdTable.Work(w => w.ZosyoTenken(Convert.ToInt64(book["内部図書番号"]), Convert.ToInt32(cmbHaika.SelectedValue)));
 			lstBooks.Items.Add(barcord + "　" + book["図書名"]);
 			lblCount.Text = lstBooks.Items.Count.ToString() + "冊点検しました";
 			return null;

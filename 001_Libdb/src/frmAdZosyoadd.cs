@@ -1,5 +1,4 @@
 using System;
-using System.Data.OleDb;
 using System.Drawing;
 using System.IO;
 using System.Text;
@@ -13,7 +12,6 @@ namespace Libdb
 	/// </summary>
 	public class frmAdZosyoadd : System.Windows.Forms.Form
 	{
-		private OleDbConnection myConn = new OleDbConnection();
 		private System.Windows.Forms.Label label1;
 		private System.Windows.Forms.TextBox txtCSV;
 		private System.Windows.Forms.Button btnAdd;
@@ -41,7 +39,6 @@ namespace Libdb
 			this.ClientSize = new System.Drawing.Size(684, 364);
 			this.Controls.AddRange(new System.Windows.Forms.Control[] { this.label1, this.txtCSV, this.btnAdd, this.btnFile });
 			this.Text = "蔵書登録";
-			myConn.ConnectionString = CCounterWork.GetConnString();
 		}
 
 		private void btnAdd_Click(object sender, System.EventArgs e)
@@ -62,13 +59,8 @@ namespace Libdb
 		private void AddZosyo(StreamReader reader)
 		{
 			Cursor.Current = Cursors.WaitCursor;
-			int count;
-			myConn.Open();
-			try{
-				count = new CCounterWork(myConn).AddZosyo(reader);
-			}finally{
-				myConn.Close();
-			}
+			int count = 0;
+			frmAdTable.Work(w => count = w.AddZosyo(reader));
 			MessageBox.Show(count.ToString() + "冊登録しました");
 		}
 	}

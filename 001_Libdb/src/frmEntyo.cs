@@ -12,6 +12,7 @@ namespace Libdb
 	public class frmEntyo : System.Windows.Forms.Form
 	{
 		private OleDbConnection myConn = new OleDbConnection();
+		private CBBCachedTrans trans;
 		private System.Windows.Forms.Label label1;
 		private System.Windows.Forms.TextBox txtBook;
 		private System.Windows.Forms.ListBox lstResult;
@@ -32,6 +33,7 @@ namespace Libdb
 			this.Controls.AddRange(new System.Windows.Forms.Control[] { this.label1, this.txtBook, this.lstResult });
 			this.Text = "貸出延長";
 			myConn.ConnectionString = CCounterWork.GetConnString();
+			trans = new CBBCachedTrans(myConn, null);
 		}
 
 		public void myOpenForm(Form parent)
@@ -61,7 +63,7 @@ namespace Libdb
 		private string Extend(string barcord)
 		{
 			CCounterWork work = new CCounterWork(myConn);
-			long book = new CBBCachedTrans(myConn, null).Barcord2Book(barcord);
+			long book = trans.Barcord2Book(barcord);
 			if (book == 0) return "登録されていない図書です";
 			if (work.IsYoyaku(book)) return "この図書は予約されているので延長できません";
 			CAppSetting setting = new CAppSetting();
