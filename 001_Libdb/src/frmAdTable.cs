@@ -28,11 +28,16 @@ namespace Libdb
 			this.ClientSize = new System.Drawing.Size(640, 400);
 			this.Controls.AddRange(new System.Windows.Forms.Control[] { this.dataGrid1, this.panel });
 			this.Text = title;
-			SetTable(dt);
+			SetTable(dt ?? new DataTable());
 		}
 
+		/// <summary>
+		/// 表を一覧に渡す。行をそろえてから渡すこと（Monoの一覧は渡されたときに行を読む）。
+		/// 前の表で選ばれていた行の強調は、ここで消す。
+		/// </summary>
 		protected void SetTable(DataTable dt)
 		{
+			for (int i = 0; table != null && i < table.DefaultView.Count; i++) dataGrid1.UnSelect(i);
 			this.table = dt;
 			this.dataGrid1.DataSource = dt;
 		}

@@ -16,7 +16,7 @@ namespace TableHandle
 
 		private OleDbDataAdapter da;
 
-		public frmAdTableHandle(string connString, TableNames table, Form owner) : base(new DataTable(), TableName(table))
+		public frmAdTableHandle(string connString, TableNames table, Form owner) : base(null, TableName(table))
 		{
 			this.Owner = owner;
 			this.dataGrid1.ReadOnly = false;
@@ -24,15 +24,23 @@ namespace TableHandle
 			OleDbCommandBuilder builder = new OleDbCommandBuilder(da);
 			builder.QuotePrefix = "[";
 			builder.QuoteSuffix = "]";
+			DataGridTableStyle style = new DataGridTableStyle();
+			style.MappingName = "表";
+			this.dataGrid1.TableStyles.Add(style);
 			Reload();
+			// 空欄は空のまま編集できるようにする（"(null)"を消さずに入力すると、そのまま保存される）。
+			foreach (DataGridColumnStyle column in style.GridColumnStyles) column.NullText = "";
 			AddToPanel(NewButton("保存", this.btnSave_Click));
+			// 空の表では、Monoの一覧は最初の行を追加行として扱わないので、表示の前に追加行へ移る。
+			this.Load += delegate { if (this.table.Rows.Count == 0) this.dataGrid1.CurrentCell = new DataGridCell(0, 0); };
 		}
 
 		/// <summary>表を読み直す。</summary>
 		protected void Reload()
 		{
-			this.table.Clear();
-			da.Fill(this.table);
+			DataTable dt = new DataTable("表");
+			da.Fill(dt);
+			SetTable(dt);
 		}
 
 		public static string TableName(TableNames table)

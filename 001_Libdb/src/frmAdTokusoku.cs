@@ -583,12 +583,15 @@ namespace Libdb
             Cursor.Current = Cursors.WaitCursor;
             // load the DataSet
             // 貸出予定が今日までの図書を検索
+            // Monoの一覧は、表示する表が読み込まれてから渡す。
+            dataGrid1.DataSource = null;
             this.daUser.SelectCommand.Parameters[0].Value = DateTime.Today;
             this.daBook.Fill(dsTokusoku1, "蔵書");
             this.daUser.Fill(dsTokusoku1, "図書館利用者");
             daAdress.Fill(dsTokusoku1, "利用者住所");
             // Runs after all three fills, since it looks up 蔵書 rows by key.
             myFillUserTableBook();
+            dataGrid1.SetDataBinding(dsTokusoku1, "図書館利用者");
             // The add button is shown only in direct-selection mode.
             btnAddList.Visible = false;
             Cursor.Current = Cursors.Default;
@@ -706,6 +709,7 @@ namespace Libdb
             if (!rdo.Checked) return;
             Cursor.Current = Cursors.WaitCursor;
             // とりあえずすべて印刷
+            dataGrid2.DataSource = null;
             dsTokusoku1.Tables["印刷用"].Clear();
             foreach(DataRow dr in dsTokusoku1.Tables["図書館利用者"].Rows)
             {
@@ -714,13 +718,14 @@ namespace Libdb
                 dsTokusoku1.Tables["印刷用"].Rows.Add(drDest);
             }
             Cursor.Current = Cursors.Default;
+            dataGrid2.SetDataBinding(dsTokusoku1, "印刷用");
         }
 
         private void rdoStudentAll_CheckedChanged(object sender, System.EventArgs e)
         {
             RadioButton rdo = (RadioButton)sender;
             if (!rdo.Checked) return;
-            dataGrid2.CurrentRowIndex = 0;
+            dataGrid2.DataSource = null;
             Cursor.Current = Cursors.WaitCursor;
             dsTokusoku1.Tables["印刷用"].Clear();
             // とりあえず在校生の校内は使っていないので'1'学年から
@@ -728,6 +733,7 @@ namespace Libdb
             myFillPrintTable("2", true);
             myFillPrintTable("3", true);
             Cursor.Current = Cursors.Default;
+            dataGrid2.SetDataBinding(dsTokusoku1, "印刷用");
         }
 
         private void rdoStudentSel_CheckedChanged(object sender, System.EventArgs e)
@@ -745,10 +751,11 @@ namespace Libdb
                 return;
             }
             Cursor.Current = Cursors.WaitCursor;
-            dataGrid2.CurrentRowIndex = 0;
+            dataGrid2.DataSource = null;
             dsTokusoku1.Tables["印刷用"].Clear();
             myFillPrintTable(txtGrade.Text, true);
             Cursor.Current = Cursors.Default;
+            dataGrid2.SetDataBinding(dsTokusoku1, "印刷用");
         }
 
         private void rdoGraduator_CheckedChanged(object sender, System.EventArgs e)
@@ -756,13 +763,14 @@ namespace Libdb
             RadioButton rdo = (RadioButton)sender;
             if (!rdo.Checked) return;
             Cursor.Current = Cursors.WaitCursor;
-            dataGrid2.CurrentRowIndex = 0;
+            dataGrid2.DataSource = null;
             dsTokusoku1.Tables["印刷用"].Clear();
             // 学年がGのものを探して転送
             myFillPrintTable("G", false);
             // Full-width counterpart of the code above.
             myFillPrintTable("Ｇ", false);
             Cursor.Current = Cursors.Default;
+            dataGrid2.SetDataBinding(dsTokusoku1, "印刷用");
         }
 
         private void rdoTeacher_CheckedChanged(object sender, System.EventArgs e)
@@ -770,12 +778,13 @@ namespace Libdb
             RadioButton rdo = (RadioButton)sender;
             if (!rdo.Checked) return;
             Cursor.Current = Cursors.WaitCursor;
-            dataGrid2.CurrentRowIndex = 0;
+            dataGrid2.DataSource = null;
             dsTokusoku1.Tables["印刷用"].Clear();
             myFillPrintTable("T", false);
             // Full-width counterpart of the code above.
             myFillPrintTable("Ｔ", false);
             Cursor.Current = Cursors.Default;
+            dataGrid2.SetDataBinding(dsTokusoku1, "印刷用");
         }
 
         private void rdoNissu_CheckedChanged(object sender, System.EventArgs e)
@@ -783,7 +792,7 @@ namespace Libdb
             RadioButton rdo = (RadioButton)sender;
             if (!rdo.Checked) return;
             Cursor.Current = Cursors.WaitCursor;
-            dataGrid2.CurrentRowIndex = 0;
+            dataGrid2.DataSource = null;
             dsTokusoku1.Tables["印刷用"].Clear();
             foreach(DataRow dr in dsTokusoku1.Tables["図書館利用者"].Rows)
             {
@@ -803,6 +812,7 @@ namespace Libdb
                     rdo.Checked = false;
                     txtNissu.SelectAll();
                     txtNissu.Focus();
+                    dataGrid2.SetDataBinding(dsTokusoku1, "印刷用");
                     return;
                 }
                 // A loan is included once its due date plus N days is today or earlier. For
@@ -815,6 +825,7 @@ namespace Libdb
                 }
             }
             Cursor.Current = Cursors.Default;
+            dataGrid2.SetDataBinding(dsTokusoku1, "印刷用");
         }
 
         /// <summary>
@@ -825,9 +836,10 @@ namespace Libdb
         {
             // 直接通常の貸出をリストに加えることを可能にする
             RadioButton rdo = (RadioButton)sender;
-            dataGrid2.CurrentRowIndex = 0;
+            dataGrid2.DataSource = null;
             dsTokusoku1.Tables["印刷用"].Clear();
             btnAddList.Visible = rdo.Checked;
+            dataGrid2.SetDataBinding(dsTokusoku1, "印刷用");
         }
 
         private void btnExit_Click(object sender, System.EventArgs e)
@@ -845,6 +857,7 @@ namespace Libdb
             drSource = dsTokusoku1.Tables["図書館利用者"].Rows.Find(id);
             drDest = dsTokusoku1.Tables["印刷用"].NewRow();
             myDataRowTransport(drDest, drSource, myMakeGradeString(drSource));
+            dataGrid2.DataSource = null;
             try
             {
                 // Adding a loan already present breaks the key constraint on 印刷用; that is reported
@@ -855,6 +868,7 @@ namespace Libdb
             {
                 MessageBox.Show("この図書は既に選択されています");
             }
+            dataGrid2.SetDataBinding(dsTokusoku1, "印刷用");
         }
 
         private void initPrintPreviewDialog()

@@ -45,8 +45,9 @@ namespace Libdb
 			OleDbCommandBuilder builder = new OleDbCommandBuilder(daZosyo);
 			builder.QuotePrefix = "[";
 			builder.QuoteSuffix = "]";
-			table.Clear();
-			daZosyo.Fill(table);
+			DataTable dt = new DataTable("蔵書");
+			daZosyo.Fill(dt);
+			SetTable(dt);
 		}
 
 		private void btnSave_Click(object sender, System.EventArgs e)
@@ -71,7 +72,7 @@ namespace Libdb
 				MessageBox.Show(error);
 				return;
 			}
-			table.Rows.Remove(row);
+			btnFind_Click(sender, e);
 		}
 
 		private void btnLost_Click(object sender, System.EventArgs e)
@@ -93,6 +94,7 @@ namespace Libdb
 		{
 			Work(w => w.CheckNoTitleBook());
 			MessageBox.Show("無題図書を削除しました");
+			if (daZosyo != null) btnFind_Click(sender, e);
 		}
 	}
 }

@@ -73,8 +73,9 @@ namespace Libdb
 			string column = rdoTitle.Checked ? "図書名検索用" : "著者名検索用";
 			OleDbDataAdapter da = new OleDbDataAdapter("SELECT 蔵書.内部図書番号, 蔵書.図書名, 蔵書.著者名, 蔵書.出版社, 蔵書.分類№, 蔵書.貸出中, 蔵書.予約中 FROM 蔵書 INNER JOIN T_検索テーブル ON 蔵書.内部図書番号 = T_検索テーブル.内部図書番号 WHERE T_検索テーブル." + column + " LIKE ? ORDER BY 蔵書.図書名", myConn);
 			da.SelectCommand.Parameters.Add(CCounterWork.MakeParameter(column, OleDbType.VarWChar, "%" + keyword + "%"));
-			dtResult.Clear();
+			dtResult = new DataTable("蔵書");
 			da.Fill(dtResult);
+			this.dataGrid1.DataSource = dtResult;
 		}
 
 		private void btnYoyaku_Click(object sender, System.EventArgs e)

@@ -29,12 +29,17 @@ namespace Libdb
 		private void txtUser_KeyDown(object sender, KeyEventArgs e)
 		{
 			if (e.KeyCode != Keys.Enter) return;
-			long user;
-			long.TryParse(txtUser.Text, out user);
-			SetTable(Query("SELECT 予約記録.予約番号, 蔵書.図書名, 予約記録.予約日 FROM 予約記録 INNER JOIN 蔵書 ON 予約記録.図書登録番号 = 蔵書.内部図書番号 WHERE 予約記録.利用者番号 = ? AND 予約記録.予約図書貸出済み = false", user));
+			LoadYoyaku();
 			if (table.Rows.Count == 0){
 				MessageBox.Show("予約はありません");
 			}
+		}
+
+		private void LoadYoyaku()
+		{
+			long user;
+			long.TryParse(txtUser.Text, out user);
+			SetTable(Query("SELECT 予約記録.予約番号, 蔵書.図書名, 予約記録.予約日 FROM 予約記録 INNER JOIN 蔵書 ON 予約記録.図書登録番号 = 蔵書.内部図書番号 WHERE 予約記録.利用者番号 = ? AND 予約記録.予約図書貸出済み = false", user));
 		}
 
 		private void btnCancel_Click(object sender, EventArgs e)
@@ -42,7 +47,7 @@ namespace Libdb
 			DataRow row = SelectedRow();
 			if (row == null) return;
 			Work(w => w.RemoveYoyaku(Convert.ToInt64(row["予約番号"])));
-			table.Rows.Remove(row);
+			LoadYoyaku();
 		}
 	}
 }
