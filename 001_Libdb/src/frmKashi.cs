@@ -73,19 +73,12 @@ namespace Libdb
 		private void txtUser_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
 			if (e.KeyCode != Keys.Enter) return;
-			OleDbCommand cmd = new OleDbCommand("SELECT 氏名, 学年, 組, 現在貸出冊数 FROM 図書館利用者 WHERE 利用者番号 = ?", myConn);
 			long no;
 			userNo = 0;
 			lblUser.Text = "";
 			lvBooks.Items.Clear();
 			if (long.TryParse(txtUser.Text, out no)){
-				cmd.Parameters.Add(CCounterWork.MakeParameter("利用者番号", OleDbType.Integer, no));
-				OleDbDataReader dr = cmd.ExecuteReader();
-				if (dr.Read()){
-					userNo = no;
-					lblUser.Text = dr["氏名"] + "　" + dr["学年"] + "年" + dr["組"] + "組　貸出中 " + dr["現在貸出冊数"] + "冊";
-				}
-				dr.Close();
+				ShowUser(no);
 			}
 			if (userNo == 0){
 				MessageBox.Show("利用者が登録されていません");
@@ -93,6 +86,21 @@ namespace Libdb
 				return;
 			}
 			txtBook.Focus();
+		}
+
+		/// <summary>
+		/// 利用者の氏名、学年、組と貸出中の冊数を表示する。登録されている利用者なら、その番号をuserNoにする。
+		/// </summary>
+		private void ShowUser(long no)
+		{
+			OleDbCommand cmd = new OleDbCommand("SELECT 氏名, 学年, 組, 現在貸出冊数 FROM 図書館利用者 WHERE 利用者番号 = ?", myConn);
+			cmd.Parameters.Add(CCounterWork.MakeParameter("利用者番号", OleDbType.Integer, no));
+			OleDbDataReader dr = cmd.ExecuteReader();
+			if (dr.Read()){
+				userNo = no;
+				lblUser.Text = dr["氏名"] + "　" + dr["学年"] + "年" + dr["組"] + "組　貸出中 " + dr["現在貸出冊数"] + "冊";
+			}
+			dr.Close();
 		}
 
 		private void txtBook_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
@@ -136,6 +144,7 @@ namespace Libdb
 			DateTime henkyaku = DateTime.Today.AddDays(setting.KashidashiKigen);
 			work.Kashidashi(book, userNo, henkyaku, isYoyaku);
 			work.RiyosyaSassu_UpDown(userNo, true);
+			ShowUser(userNo);
 			lvBooks.Items.Add(new ListViewItem(new string[] { title, henkyaku.ToString("yyyy/MM/dd") }));
 			return null;
 		}

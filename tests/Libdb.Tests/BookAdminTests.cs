@@ -59,9 +59,9 @@ namespace Libdb.Tests
 				db.Work.Kashidashi(lent, 100, DateTime.Today, false);
 				db.Work.RiyosyaSassu_UpDown(100, true);
 				frmAdTosyoJohoKanri f = new frmAdTosyoJohoKanri();
-				DataTable dt = TestDb.Get<DataTable>(f, "table");
 				TestDb.Get<TextBox>(f, "txtFind").Text = "猫";
 				TestDb.Click(f, "btnFind_Click");
+				DataTable dt = TestDb.Get<DataTable>(f, "table");
 				Assert.Equal(2, dt.Rows.Count);
 				dt.Rows[1]["図書名"] = "猫の大図鑑";
 				TestDb.Messages(() => TestDb.Click(f, "btnSave_Click"));
@@ -73,11 +73,16 @@ namespace Libdb.Tests
 				TestDb.Get<RadioButton>(f, "rdoBarcord").Checked = true;
 				TestDb.Get<TextBox>(f, "txtFind").Text = "2-1";
 				TestDb.Click(f, "btnFind_Click");
-				Assert.Equal(other, Convert.ToInt32(((DataRow)Assert.Single(dt.Rows))["内部図書番号"]));
+				Assert.Equal(other, Convert.ToInt32(((DataRow)Assert.Single(TestDb.Get<DataTable>(f, "table").Rows))["内部図書番号"]));
 				TestDb.Dialogs(() => TestDb.Click(f, "btnDelete_Click"), d => d.DialogResult = DialogResult.OK);
 				Assert.Equal(0, db.Scalar("SELECT COUNT(*) FROM 蔵書 WHERE 内部図書番号 = ?", other));
+				TestDb.Get<RadioButton>(f, "rdoTitle").Checked = true;
+				TestDb.Get<TextBox>(f, "txtFind").Text = "";
+				TestDb.Click(f, "btnFind_Click");
+				Assert.Equal(3, TestDb.Get<DataTable>(f, "table").Rows.Count);
 				TestDb.Messages(() => TestDb.Click(f, "btnNoTitle_Click"));
 				Assert.Equal(2, db.Scalar("SELECT COUNT(*) FROM 蔵書"));
+				Assert.Equal(2, TestDb.Get<DataTable>(f, "table").Rows.Count);
 			}
 		}
 

@@ -25,6 +25,7 @@ namespace Libdb.Tests
 				Assert.Contains("山田", TestDb.Get<Label>(f, "lblUser").Text);
 				Assert.Null(Lend(f, "1-1"));
 				Assert.Null(Lend(f, "2-1"));
+				Assert.EndsWith("貸出中 2冊", TestDb.Get<Label>(f, "lblUser").Text);
 				ListView lv = TestDb.Get<ListView>(f, "lvBooks");
 				Assert.Equal(2, lv.Items.Count);
 				Assert.Equal("こころ", lv.Items[1].Text);

@@ -61,20 +61,34 @@ namespace Libdb.Tests
 		}
 
 		[Fact]
-		public void ReservationListShowsOpenReservationsAndCancelsOne()
+		public void ReservationListShowsOpenReservationsAndCancelsTheChosenOne()
 		{
 			using (TestDb db = new TestDb())
 			{
 				db.AddUser(100, "山田");
 				int book = db.AddBook(1, "坊っちゃん");
+				int second = db.AddBook(2, "こころ");
+				int third = db.AddBook(3, "三四郎");
 				db.Exec("UPDATE 蔵書 SET 予約中 = true");
 				db.Exec("INSERT INTO 予約記録 (図書登録番号, 利用者番号, 予約日, 予約図書貸出済み) VALUES (?, 100, ?, false), (?, 100, ?, true)", book, DateTime.Today, book, DateTime.Today);
+				db.Exec("INSERT INTO 予約記録 (図書登録番号, 利用者番号, 予約日) VALUES (?, 100, ?), (?, 100, ?)", second, DateTime.Today, third, DateTime.Today);
 				frmAdYoyakuKanri f = new frmAdYoyakuKanri();
-				DataRow row = (DataRow)Assert.Single(Table(f).Rows);
-				Assert.Equal(new object[] { "坊っちゃん", "山田" }, new[] { row["図書名"], row["氏名"] });
+				f.Show();
+				Assert.Equal(3, Table(f).Rows.Count);
+				Assert.Equal(new object[] { "坊っちゃん", "山田" }, new[] { Table(f).Rows[0]["図書名"], Table(f).Rows[0]["氏名"] });
+				// The second row is highlighted, as a click on its header does, and cancelled.
+				DataGrid grid = TestDb.Get<DataGrid>(f, "dataGrid1");
+				grid.CurrentRowIndex = 1;
+				grid.Select(1);
 				TestDb.Click(f, "btnCancel_Click");
-				Assert.Empty(Table(f).Rows);
-				Assert.Equal(false, db.Scalar("SELECT 予約中 FROM 蔵書"));
+				Assert.Equal(false, db.Scalar("SELECT 予約中 FROM 蔵書 WHERE 内部図書番号 = ?", second));
+				Assert.Equal(2, Table(f).Rows.Count);
+				// The reloaded list keeps no highlight apart from the row the next cancel takes.
+				Assert.False(grid.IsSelected(1));
+				TestDb.Click(f, "btnCancel_Click");
+				Assert.Equal("三四郎", ((DataRow)Assert.Single(Table(f).Rows))["図書名"]);
+				Assert.Equal(false, db.Scalar("SELECT 予約中 FROM 蔵書 WHERE 内部図書番号 = ?", book));
+				f.Close();
 			}
 		}
 

@@ -1,5 +1,6 @@
 extern alias libdb;
 using System;
+using System.Linq;
 using System.Data;
 using System.IO;
 using System.Windows.Forms;
@@ -33,6 +34,26 @@ namespace Libdb.Tests
 				frmAdMakewhere where = new frmAdMakewhere();
 				TestDb.Call(where, "myInitComboDB");
 				Assert.Equal(2, TestDb.Get<ComboBox>(where, "cmbSyozai").Items.Count);
+			}
+		}
+
+		[Fact]
+		public void ARowTypedIntoAnEmptyChoiceListIsSaved()
+		{
+			using (TestDb db = new TestDb())
+			{
+				frmAdTableHandle f = new frmAdTableHandle(CCounterWork.GetConnString(), frmAdTableHandle.TableNames.K_出版社, null);
+				f.Show();
+				DataGrid grid = TestDb.Get<DataGrid>(f, "dataGrid1");
+				TextBox edit = grid.Controls.OfType<DataGridTextBox>().Single(t => t.Visible);
+				Assert.Equal("", edit.Text);
+				edit.Text = "講談社";
+				// The user leaves the grid for 保存.
+				grid.Focus();
+				TestDb.Get<Panel>(f, "panel").Controls[0].Focus();
+				TestDb.Messages(() => TestDb.Click(f, "btnSave_Click"));
+				Assert.Equal("講談社", db.Scalar("SELECT 出版社 FROM [選択用(出版社)]"));
+				f.Close();
 			}
 		}
 

@@ -159,6 +159,13 @@ namespace Libdb.Tests
 				DataSet ds = TestDb.Get<DataSet>(f, "dsTokusoku1");
 				Assert.Equal(2, ds.Tables["図書館利用者"].Rows.Count);
 				Assert.Equal("2年", ds.Tables["図書館利用者"].Select("利用者番号 = 100")[0]["学年文字列"]);
+				// The shown overdue list lets its second loan be chosen; a grade is chosen while the print list is empty.
+				DataGrid overdue = TestDb.Get<DataGrid>(f, "dataGrid1");
+				overdue.CurrentRowIndex = 1;
+				Assert.Equal(1, overdue.CurrentRowIndex);
+				TestDb.Get<TextBox>(f, "txtGrade").Text = "2";
+				TestDb.Get<RadioButton>(f, "rdoStudentSel").Checked = true;
+				Assert.Equal("坊っちゃん", ((DataRow)Assert.Single(ds.Tables["印刷用"].Rows))["図書名"]);
 				RadioButton all = TestDb.Get<RadioButton>(f, "rdoPrintAll");
 				all.Checked = true;
 				Assert.Equal(2, ds.Tables["印刷用"].Rows.Count);

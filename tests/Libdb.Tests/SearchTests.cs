@@ -18,24 +18,29 @@ namespace Libdb.Tests
 				db.AddUser(100, "山田");
 				db.AddBook(1, "吾輩は猫である", "夏目 漱石");
 				db.AddBook(2, "銀河鉄道の夜", "宮沢 賢治");
+				db.AddBook(3, "注文の多い料理店", "宮沢 賢治");
 				db.Work.CreateSearchTable();
 				frmSearch f = new frmSearch();
-				DataTable result = TestDb.Get<DataTable>(f, "dtResult");
+				f.Show();
 				TestDb.Get<TextBox>(f, "txtKeyword").Text = "猫　で";
 				TestDb.Click(f, "btnSearch_Click");
-				Assert.Equal("吾輩は猫である", ((DataRow)Assert.Single(result.Rows))["図書名"]);
+				Assert.Equal("吾輩は猫である", ((DataRow)Assert.Single(TestDb.Get<DataTable>(f, "dtResult").Rows))["図書名"]);
 				TestDb.Get<RadioButton>(f, "rdoAuthor").Checked = true;
 				TestDb.Get<TextBox>(f, "txtKeyword").Text = "宮沢賢治";
 				TestDb.Click(f, "btnSearch_Click");
-				Assert.Equal("銀河鉄道の夜", ((DataRow)Assert.Single(result.Rows))["図書名"]);
+				Assert.Equal("銀河鉄道の夜", TestDb.Get<DataTable>(f, "dtResult").Rows[1]["図書名"]);
 				TestDb.Get<TextBox>(f, "txtUser").Text = "999";
 				Assert.Equal("利用者が登録されていません", TestDb.Messages(() => TestDb.Click(f, "btnYoyaku_Click")));
+				// The second row, once chosen in the shown grid, is the one reserved.
+				TestDb.Get<DataGrid>(f, "dataGrid1").CurrentRowIndex = 1;
 				TestDb.Get<TextBox>(f, "txtUser").Text = "100";
 				TestDb.Messages(() => TestDb.Click(f, "btnYoyaku_Click"));
 				Assert.Equal(100, db.Scalar("SELECT 利用者番号 FROM 予約記録 WHERE 予約図書貸出済み = false"));
 				Assert.Equal(true, db.Scalar("SELECT 予約中 FROM 蔵書 WHERE 登録番号 = 2"));
+				Assert.Equal(false, db.Scalar("SELECT 予約中 FROM 蔵書 WHERE 登録番号 = 3"));
 				TestDb.Get<TextBox>(f, "txtKeyword").Text = " ";
 				Assert.Equal("検索する言葉を入力してください", TestDb.Messages(() => TestDb.Click(f, "btnSearch_Click")));
+				f.Close();
 			}
 		}
 
@@ -70,6 +75,10 @@ namespace Libdb.Tests
 				db.Exec("INSERT INTO 予約記録 (図書登録番号, 利用者番号, 予約日) VALUES (?, 100, ?)", book, DateTime.Today);
 				db.Exec("INSERT INTO 予約記録 (図書登録番号, 利用者番号, 予約日) VALUES (?, 200, ?)", book, DateTime.Today);
 				frmYoyakuCancel f = new frmYoyakuCancel();
+				// The empty list, shown, loses the focus to the user number without ending the program.
+				f.Show();
+				TestDb.Get<DataGrid>(f, "dataGrid1").Focus();
+				TestDb.Get<TextBox>(f, "txtUser").Focus();
 				TestDb.Enter(f, "txtUser", "100", "txtUser_KeyDown");
 				Assert.Equal("坊っちゃん", ((DataRow)Assert.Single(TestDb.Get<DataTable>(f, "table").Rows))["図書名"]);
 				TestDb.Click(f, "btnCancel_Click");
@@ -78,6 +87,7 @@ namespace Libdb.Tests
 				TestDb.Click(f, "btnCancel_Click");
 				Assert.Equal(false, db.Scalar("SELECT 予約中 FROM 蔵書"));
 				Assert.Equal(0, db.Scalar("SELECT COUNT(*) FROM 予約記録 WHERE 予約図書貸出済み = false"));
+				f.Close();
 			}
 		}
 	}

@@ -86,7 +86,7 @@ namespace Libdb.Tests
 				TestDb.Click(top, "btnSearch_Click");
 				foreach (Type t in new[] { typeof(frmKashi), typeof(frmHenkyaku), typeof(frmSearch) })
 					Assert.Contains(main.MdiChildren, c => c.GetType() == t);
-				Assert.Contains(Application.ProductVersion, TestDb.Get<Label>(new frmVersionInfo(), "lblVersion").Text);
+				Assert.Equal("バージョン 1.0.0", TestDb.Get<Label>(new frmVersionInfo(), "lblVersion").Text);
 				main.Close();
 			}
 		}

@@ -64,15 +64,14 @@ namespace Libdb.Tests
 				for (int i = 1; i <= 5; i++) db.AddUser(i, "利用者" + i, i == 5 ? "Ｇ" : "1");
 				db.Exec("INSERT INTO 利用者住所 (利用者番号, 住所1) VALUES (2, 'a'), (3, 'b')");
 				frmAdUserInfo f = new frmAdUserInfo();
-				DataTable dt = TestDb.Get<DataTable>(f, "table");
-				dt.Rows[0]["氏名"] = "改名";
+				TestDb.Get<DataTable>(f, "table").Rows[0]["氏名"] = "改名";
 				TestDb.Messages(() => TestDb.Click(f, "btnSave_Click"));
 				Assert.Equal("改名", db.Scalar("SELECT 氏名 FROM 図書館利用者 WHERE 利用者番号 = 1"));
 				TestDb.Dialogs(() => TestDb.Click(f, "btnDelete_Click"), d => d.DialogResult = DialogResult.OK);
 				TestDb.Get<TextBox>(f, "txtFrom").Text = "3";
 				TestDb.Get<TextBox>(f, "txtTo").Text = "2";
 				TestDb.Dialogs(() => TestDb.Click(f, "btnRangeDelete_Click"), d => d.DialogResult = DialogResult.OK);
-				Assert.Equal(2, dt.Rows.Count);
+				Assert.Equal(2, TestDb.Get<DataTable>(f, "table").Rows.Count);
 				Assert.Equal(0, db.Scalar("SELECT COUNT(*) FROM 利用者住所"));
 				MemoryStream csv = new MemoryStream(Encoding.UTF8.GetBytes("4,2,5,7\n9,3,1,1\n"));
 				Assert.Equal(1, db.Work.ChangeUserClass(new StreamReader(csv)));
