@@ -965,6 +965,8 @@ namespace Libdb
 
             this.printPreviewDialog1 = new PrintPreviewDialog();
             this.printPreviewDialog1.Document = printDocument1;
+            // プレビューのたびに印刷の仕方を戻す（Monoでは前のプレビューのものが残り、２回目のプレビューが空になる）。
+            printDocument1.PrintController = new System.Drawing.Printing.StandardPrintController();
             CJalvizaLib.addMouseWheel2PrintPreviewDialog(this.printPreviewDialog1);
             // The preview opens as a modeless MDI child. The user can still add or clear rows
             // while it is open.
@@ -1136,12 +1138,12 @@ namespace Libdb
             sf.Alignment = StringAlignment.Center;
             sf.FormatFlags = StringFormatFlags.NoWrap;
 
-            g.DrawString(title, f1, Brushes.Black, r1, sf);         // 上段 図書名
-            g.DrawString(bcdata, f2, Brushes.Black, r2, sf);        // 上段 バーコード
-            g.DrawString(bcdata, f2, Brushes.Black, r3, sf);        // 下段 バーコード
-            g.DrawString(bunrui, f1, Brushes.Black, r4, sf);        // 下段 先頭3文字
-            g.DrawString(bcdata, f1, Brushes.Black, r5, sf);        // 下段 『9-0001』
-            g.DrawString(libname, f1, Brushes.Black, r6, sf);        // 下段 図書館名
+            CJalvizaLib.DrawString(g, title, f1, Brushes.Black, r1, sf);         // 上段 図書名
+            CJalvizaLib.DrawString(g, bcdata, f2, Brushes.Black, r2, sf);        // 上段 バーコード
+            CJalvizaLib.DrawString(g, bcdata, f2, Brushes.Black, r3, sf);        // 下段 バーコード
+            CJalvizaLib.DrawString(g, bunrui, f1, Brushes.Black, r4, sf);        // 下段 先頭3文字
+            CJalvizaLib.DrawString(g, bcdata, f1, Brushes.Black, r5, sf);        // 下段 『9-0001』
+            CJalvizaLib.DrawString(g, libname, f1, Brushes.Black, r6, sf);        // 下段 図書館名
         }
 
         private void printBookBarcord(PrintPageEventArgs e, dsPrintReady ds, int pos, float x, float y)
@@ -1232,14 +1234,14 @@ namespace Libdb
                     }
                     if(!this.dsPrintReady1.蔵書[this.printPos][this.dsPrintReady1.蔵書._分類_Column].Equals(System.DBNull.Value))
                     {
-                        e.Graphics.DrawString(this.dsPrintReady1.蔵書[this.printPos]._分類_, f, Brushes.Black, x, y);
+                        CJalvizaLib.DrawString(e.Graphics, this.dsPrintReady1.蔵書[this.printPos]._分類_, f, Brushes.Black, x, y);
                     }
                     // 著者名フリガナが記録されているか     And アプリ設定で 著者フリガナ使用か
                     if (!this.dsPrintReady1.蔵書[this.printPos][this.dsPrintReady1.蔵書.著者名フリガナColumn].Equals(System.DBNull.Value) && csAppSetting.BunruiLabelAuther)
                     {
                         // Only the first character is used. This requires 著者名フリガナ to be non-empty
                         // whenever it is non-null.
-                        e.Graphics.DrawString(this.dsPrintReady1.蔵書[this.printPos].著者名フリガナ.Substring(0,1), f, Brushes.Black, x + 2, y + 9);
+                        CJalvizaLib.DrawString(e.Graphics, this.dsPrintReady1.蔵書[this.printPos].著者名フリガナ.Substring(0,1), f, Brushes.Black, x + 2, y + 9);
                     }
                     this.printPos++;
                     x += BUNRUI_LABEL_WIDTH;
@@ -1283,9 +1285,9 @@ namespace Libdb
             sf.LineAlignment = StringAlignment.Center;
             sf.Alignment = StringAlignment.Far;
 
-            e.Graphics.DrawString("蔵書　リスト印刷", f, Brushes.Black, xDefault, yDefault);
-            e.Graphics.DrawString(DateTime.Now.ToString("G"), f9, Brushes.Black, r, sf);
-            e.Graphics.DrawString((printPos/ZOSYO_LIST_COUNT + 1).ToString() + " / " + ((dv.Count + ZOSYO_LIST_COUNT - 1)/ZOSYO_LIST_COUNT).ToString(), f9, Brushes.Black, rP, sf);
+            CJalvizaLib.DrawString(e.Graphics, "蔵書　リスト印刷", f, Brushes.Black, xDefault, yDefault);
+            CJalvizaLib.DrawString(e.Graphics, DateTime.Now.ToString("G"), f9, Brushes.Black, r, sf);
+            CJalvizaLib.DrawString(e.Graphics, (printPos/ZOSYO_LIST_COUNT + 1).ToString() + " / " + ((dv.Count + ZOSYO_LIST_COUNT - 1)/ZOSYO_LIST_COUNT).ToString(), f9, Brushes.Black, rP, sf);
 
             e.Graphics.DrawLine(new Pen(Brushes.Black, 1), xDefault, yDefault + 20, xDefault + 180, yDefault + 20);
             // The column header row is drawn before the data rows. Its pos of 0 is not used,
@@ -1346,13 +1348,13 @@ namespace Libdb
 
             if(isColumnTitle)
             {
-				g.DrawString("番号", f, Brushes.Black, rNo, sf1);                       // 番号
-				g.DrawString("登録番号", f, Brushes.Black, rBarcord, sf1);               // 登録番号
-				g.DrawString("図書名", f, Brushes.Black, rTitle, sf1);                // 図書名
-				g.DrawString("著者名", f, Brushes.Black, rAuther, sf1);               // 著者名
+				CJalvizaLib.DrawString(g, "番号", f, Brushes.Black, rNo, sf1);                       // 番号
+				CJalvizaLib.DrawString(g, "登録番号", f, Brushes.Black, rBarcord, sf1);               // 登録番号
+				CJalvizaLib.DrawString(g, "図書名", f, Brushes.Black, rTitle, sf1);                // 図書名
+				CJalvizaLib.DrawString(g, "著者名", f, Brushes.Black, rAuther, sf1);               // 著者名
 
-				g.DrawString("所在", f, Brushes.Black, rTana, sf1);                   // 棚番号
-				g.DrawString("分類番号", f, Brushes.Black, rBunrui, sf1);              // 分類No
+				CJalvizaLib.DrawString(g, "所在", f, Brushes.Black, rTana, sf1);                   // 棚番号
+				CJalvizaLib.DrawString(g, "分類番号", f, Brushes.Black, rBunrui, sf1);              // 分類No
                 return;
             }else
             {
@@ -1380,14 +1382,14 @@ namespace Libdb
                         }
                     }
                 }
-				g.DrawString((pos + 1).ToString(), f, Brushes.Black, rNo, sf2);       // 番号
-				g.DrawString(dv[pos].Row[ds.蔵書.BARCORDColumn.ToString()].ToString(), f, Brushes.Black, rBarcord, sf1);      // 登録番号
-				g.DrawString(dv[pos].Row[ds.蔵書.図書名Column.ToString()].ToString(), f, Brushes.Black, rTitle, sf1);       // 図書名
-				g.DrawString(dv[pos].Row[ds.蔵書.著者名Column.ToString()].ToString(), f, Brushes.Black, rAuther, sf1);      // 著者名
+				CJalvizaLib.DrawString(g, (pos + 1).ToString(), f, Brushes.Black, rNo, sf2);       // 番号
+				CJalvizaLib.DrawString(g, dv[pos].Row[ds.蔵書.BARCORDColumn.ToString()].ToString(), f, Brushes.Black, rBarcord, sf1);      // 登録番号
+				CJalvizaLib.DrawString(g, dv[pos].Row[ds.蔵書.図書名Column.ToString()].ToString(), f, Brushes.Black, rTitle, sf1);       // 図書名
+				CJalvizaLib.DrawString(g, dv[pos].Row[ds.蔵書.著者名Column.ToString()].ToString(), f, Brushes.Black, rAuther, sf1);      // 著者名
 
-				g.DrawString(dv[pos].Row[ds.蔵書.所在Column.ToString()].ToString(), f, Brushes.Black, rTana, sf1);          // 棚番号
-				g.DrawString(dv[pos].Row[ds.蔵書._分類_Column.ToString()].ToString(), f, Brushes.Black, rBunrui, sf2);     // 分類No
-				g.DrawString(strBunruiNo, f, Brushes.Black, rRemark, sf1);      // 備考
+				CJalvizaLib.DrawString(g, dv[pos].Row[ds.蔵書.所在Column.ToString()].ToString(), f, Brushes.Black, rTana, sf1);          // 棚番号
+				CJalvizaLib.DrawString(g, dv[pos].Row[ds.蔵書._分類_Column.ToString()].ToString(), f, Brushes.Black, rBunrui, sf2);     // 分類No
+				CJalvizaLib.DrawString(g, strBunruiNo, f, Brushes.Black, rRemark, sf1);      // 備考
             }
             CJalvizaLib.DrawRectangreF(g, p, rNo);
             CJalvizaLib.DrawRectangreF(g, p, rBarcord);
@@ -1422,14 +1424,14 @@ namespace Libdb
             sf.LineAlignment = StringAlignment.Far;
             sf.Alignment = StringAlignment.Far;
 
-            e.Graphics.DrawString("年度" + " 図書原簿", f, Brushes.Black, rTitle, sf);
-            e.Graphics.DrawString(DateTime.Today.ToString("d"), f10, Brushes.Black, rToday);
+            CJalvizaLib.DrawString(e.Graphics, "年度" + " 図書原簿", f, Brushes.Black, rTitle, sf);
+            CJalvizaLib.DrawString(e.Graphics, DateTime.Today.ToString("d"), f10, Brushes.Black, rToday);
             if(this.isPreviewGenbo)
             {
-                e.Graphics.DrawString(this.genboPage.ToString() + " / [総ページ数]", f10, Brushes.Black, rPage);
+                CJalvizaLib.DrawString(e.Graphics, this.genboPage.ToString() + " / [総ページ数]", f10, Brushes.Black, rPage);
             }else
             {
-                e.Graphics.DrawString(this.genboPage.ToString() + " / ".ToString() + this.genboPageCount.ToString(), f10, Brushes.Black, rPage);
+                CJalvizaLib.DrawString(e.Graphics, this.genboPage.ToString() + " / ".ToString() + this.genboPageCount.ToString(), f10, Brushes.Black, rPage);
             }
 
             e.Graphics.DrawLine(p, xDefault, yDefault + rTitle.Height, xDefault + rTitle.Width , yDefault + rTitle.Height);
@@ -1532,7 +1534,7 @@ namespace Libdb
                 Font f = new Font("ＭＳ Ｐゴシック", 9, FontStyle.Italic);
                 for(int i=0; i < 11; i++)
                 {
-                    g.DrawString(strTitle[i], f, Brushes.Black, r[i]);
+                    CJalvizaLib.DrawString(g, strTitle[i], f, Brushes.Black, r[i]);
                 }
 
                 g.DrawLine(p, x, y + 7, x + 180, y + 7);
@@ -1596,7 +1598,7 @@ namespace Libdb
             {
                 // Each cell wraps inside its own width. The largest wrapped height sets the height
                 // of the whole row.
-                float fHeight = g.MeasureString(str[i], f2, r[i].Size).Height;
+                float fHeight = CJalvizaLib.MeasureString(g, str[i], f2, r[i].Size).Height;
                 if (fHeight > max)
                 {
                     max = fHeight;
@@ -1608,7 +1610,7 @@ namespace Libdb
             }
             for (int i = 0; i < BARCORD_LABEL_COUNT_V; i++)
             {
-                g.DrawString(str[i], f2, Brushes.Black, r[i]);
+                CJalvizaLib.DrawString(g, str[i], f2, Brushes.Black, r[i]);
             }
             g.DrawLine(p, x, y + max + 1, x + 180, y + max + 1);
             return max + 1;

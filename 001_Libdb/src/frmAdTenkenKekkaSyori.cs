@@ -686,6 +686,8 @@ namespace Libdb
 			currentPage = totalPageCount = 1;
 			isPreview = true;
 			printPreviewDialog1.Document = printDocument1;
+			// プレビューのたびに印刷の仕方を戻す（Monoでは前のプレビューのものが残り、２回目のプレビューが空になる）。
+			printDocument1.PrintController = new System.Drawing.Printing.StandardPrintController();
 			printPreviewDialog1.MdiParent = this.MdiParent;
 			CJalvizaLib.addMouseWheel2PrintPreviewDialog(printPreviewDialog1);
 			printPreviewDialog1.Show();
@@ -723,18 +725,18 @@ namespace Libdb
 			RectangleF rfPage = new RectangleF(m+150, y+10, 30, 5);
 
 			if(isNoChecked)
-				e.Graphics.DrawString("未点検図書一覧", f1, Brushes.Black, rfTitle);               
+				CJalvizaLib.DrawString(e.Graphics, "未点検図書一覧", f1, Brushes.Black, rfTitle);               
 			else
-				e.Graphics.DrawString("点検済み図書一覧", f1, Brushes.Black, rfTitle);
+				CJalvizaLib.DrawString(e.Graphics, "点検済み図書一覧", f1, Brushes.Black, rfTitle);
 			
-			e.Graphics.DrawString( System.DateTime.Today.ToString("d"), f2, Brushes.Black, rfDate);
+			CJalvizaLib.DrawString(e.Graphics,  System.DateTime.Today.ToString("d"), f2, Brushes.Black, rfDate);
 			// The page total is not known while the preview is still being laid out.
 			// totalPageCount is counted during the preview, and EndPrint clears isPreview, so a
 			// later print shows the real total.
 			if(isPreview)
-				e.Graphics.DrawString(currentPage.ToString() + "/[総ページ数]", f2, Brushes.Black, rfPage);
+				CJalvizaLib.DrawString(e.Graphics, currentPage.ToString() + "/[総ページ数]", f2, Brushes.Black, rfPage);
 			else
-				e.Graphics.DrawString( currentPage.ToString() + "/" + totalPageCount.ToString() , f2, Brushes.Black, rfPage);
+				CJalvizaLib.DrawString(e.Graphics,  currentPage.ToString() + "/" + totalPageCount.ToString() , f2, Brushes.Black, rfPage);
 			y += 15;
 			y += printBookOne(e.Graphics, dvZosyo, printPos, m, y, true);
 			// At most 50 books go on one page, even when they would all fit.
@@ -800,7 +802,7 @@ namespace Libdb
 				Font f = new Font("ＭＳ Ｐゴシック", 9, FontStyle.Italic);
 
 				for(int i = 0 ; i < 10 ; )
-					g.DrawString(strs[i], f, Brushes.Black, rfs[i++]);
+					CJalvizaLib.DrawString(g, strs[i], f, Brushes.Black, rfs[i++]);
 				g.DrawLine(pen, x, y+10+0.5f, x+180, y+10+0.5f);
 				// The header is a three-line block of about 10 mm with its rule just below it. The
 				// height returned moves the first book row under the header.
@@ -827,7 +829,7 @@ namespace Libdb
 
 				for(int i = 0; i < 10 ; i++)
 				{
-					float h = g.MeasureString(strs[i], f, rfs[i].Size).Height;
+					float h = CJalvizaLib.MeasureString(g, strs[i], f, rfs[i].Size).Height;
 					if(h > maxHeight)
 						maxHeight = h;
 				}
@@ -837,7 +839,7 @@ namespace Libdb
 					return 0;
 
 				for(int i = 0 ; i < 10 ; )
-					g.DrawString(strs[i], f, Brushes.Black, rfs[i++]);
+					CJalvizaLib.DrawString(g, strs[i], f, Brushes.Black, rfs[i++]);
 				
 				g.DrawLine(pen, x, y+maxHeight+1, x+180, y+maxHeight+1);
 				return maxHeight+1;

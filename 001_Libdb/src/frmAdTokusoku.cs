@@ -892,6 +892,8 @@ namespace Libdb
             if (printPreviewDialog1.IsDisposed)
                 this.printPreviewDialog1 = new PrintPreviewDialog();
             this.printPreviewDialog1.Document = printDocument1;
+            // プレビューのたびに印刷の仕方を戻す（Monoでは前のプレビューのものが残り、２回目のプレビューが空になる）。
+            printDocument1.PrintController = new System.Drawing.Printing.StandardPrintController();
             // 親ウィンドウを設定
             this.printPreviewDialog1.MdiParent = this.MdiParent;
             CJalvizaLib.addMouseWheel2PrintPreviewDialog(printPreviewDialog1);
@@ -978,13 +980,13 @@ namespace Libdb
             RectangleF rect6 = new RectangleF(x+2,   y+47, 50, 5.5f);
             RectangleF rect7 = new RectangleF(x+118, y+47, 50, 5.5f);
 
-            g.DrawString(dv[0]["学年文字列"].ToString(), myFont, Brushes.Black, rect1);
-            g.DrawString(dv[0]["氏名"].ToString()+"　さん", myFont, Brushes.Black, rect2);
-            g.DrawString("下記の図書の返却期限が過ぎています", myFont, Brushes.Black, rect3);
-            g.DrawString("すぐに返却するか、図書館で貸出延長の", myFont, Brushes.Black, rect4);
-            g.DrawString("手続きを行ってください", myFont, Brushes.Black, rect5);
-            g.DrawString("図書名", italicFont, Brushes.Black, rect6);
-            g.DrawString("返却日", italicFont, Brushes.Black, rect7);
+            CJalvizaLib.DrawString(g, dv[0]["学年文字列"].ToString(), myFont, Brushes.Black, rect1);
+            CJalvizaLib.DrawString(g, dv[0]["氏名"].ToString()+"　さん", myFont, Brushes.Black, rect2);
+            CJalvizaLib.DrawString(g, "下記の図書の返却期限が過ぎています", myFont, Brushes.Black, rect3);
+            CJalvizaLib.DrawString(g, "すぐに返却するか、図書館で貸出延長の", myFont, Brushes.Black, rect4);
+            CJalvizaLib.DrawString(g, "手続きを行ってください", myFont, Brushes.Black, rect5);
+            CJalvizaLib.DrawString(g, "図書名", italicFont, Brushes.Black, rect6);
+            CJalvizaLib.DrawString(g, "返却日", italicFont, Brushes.Black, rect7);
             // 下線
             g.DrawLine(pen, offsetPointF(rect2.Location, 0, rect2.Height), offsetPointF(rect2.Location, 40, rect2.Height));
             g.DrawLine(pen, offsetPointF(rect6.Location, 0, rect6.Height), offsetPointF(rect6.Location, 18, rect6.Height));
@@ -997,14 +999,14 @@ namespace Libdb
             for(int i=0; i<dv.Count; i++)
             {
                 DateTime dd = Convert.ToDateTime(dv[i]["返却日"]);
-                g.DrawString(dv[i]["図書名"].ToString(), myFont, Brushes.Black, rect8);
-                g.DrawString(dd.ToLongDateString(), myFont, Brushes.Black, rect9);
+                CJalvizaLib.DrawString(g, dv[i]["図書名"].ToString(), myFont, Brushes.Black, rect8);
+                CJalvizaLib.DrawString(g, dd.ToLongDateString(), myFont, Brushes.Black, rect9);
                 rect8.Y += 5;
                 rect9.Y += 5;
             }
             // 本日日付
             RectangleF rect10 = new RectangleF(x+87, rect8.Y+rect8.Height, 105, 6);
-            g.DrawString(DateTime.Today.ToLongDateString() + "  " + ap.LibraryName, myFont, Brushes.Black, rect10);
+            CJalvizaLib.DrawString(g, DateTime.Today.ToLongDateString() + "  " + ap.LibraryName, myFont, Brushes.Black, rect10);
 
             return rect8.Y + INTERVAL - rect1.Y;
         }
@@ -1077,33 +1079,33 @@ namespace Libdb
             // 線
             g.DrawLine(pen, x,    y, x+80, y);
             // メイン内容
-            g.DrawString(dv[0]["郵便番号"].ToString(), myFont, Brushes.Black, pt1);
-            g.DrawString(dv[0]["住所1"].ToString(),    myFont2, Brushes.Black, pt2);
-            g.DrawString(dv[0]["住所2"].ToString(),    myFont2, Brushes.Black, pt3);
-            g.DrawString(dv[0]["氏名"].ToString() + "　様",         myFont2, Brushes.Black, pt4);
+            CJalvizaLib.DrawString(g, dv[0]["郵便番号"].ToString(), myFont, Brushes.Black, pt1);
+            CJalvizaLib.DrawString(g, dv[0]["住所1"].ToString(),    myFont2, Brushes.Black, pt2);
+            CJalvizaLib.DrawString(g, dv[0]["住所2"].ToString(),    myFont2, Brushes.Black, pt3);
+            CJalvizaLib.DrawString(g, dv[0]["氏名"].ToString() + "　様",         myFont2, Brushes.Black, pt4);
 
             // 点線
             g.DrawLine(dashPen, x,  y+34, x+HAGAKI_WIDTH, y+34);
             // 項目名
-            g.DrawString("図書名", fontBook, Brushes.Black, pt6);
-            g.DrawString("返却日", fontBook, Brushes.Black, pt7);
+            CJalvizaLib.DrawString(g, "図書名", fontBook, Brushes.Black, pt6);
+            CJalvizaLib.DrawString(g, "返却日", fontBook, Brushes.Black, pt7);
 
             // 明細
             for(int i=0; i<dv.Count; i++)
             {
                 // Measured with the same layout size used for drawing, so a wrapped title's full
                 // height is counted.
-                float height = g.MeasureString(dv[i]["図書名"].ToString(), fontBook, rect101.Size).Height;
+                float height = CJalvizaLib.MeasureString(g, dv[i]["図書名"].ToString(), fontBook, rect101.Size).Height;
                 DateTime returnday = Convert.ToDateTime(dv[i]["返却日"]);
-                g.DrawString(dv[i]["図書名"].ToString(), fontBook, Brushes.Black, rect101);
-                g.DrawString(returnday.ToLongDateString(), fontBook, Brushes.Black, pt8);
+                CJalvizaLib.DrawString(g, dv[i]["図書名"].ToString(), fontBook, Brushes.Black, rect101);
+                CJalvizaLib.DrawString(g, returnday.ToLongDateString(), fontBook, Brushes.Black, pt8);
                 // The chained assignment keeps the title rectangle and the date point on the same
                 // row. Both advance by the title's wrapped height plus 1.5 mm.
                 rect101.Y = pt8.Y = rect101.Y + height + 1.5f;
             }
             // The print date goes 1 mm below the last title.
             pt9.Y = rect101.Y = rect101.Y + 1;
-            g.DrawString(DateTime.Today.ToLongDateString() + "印刷", fontBook, Brushes.Black, pt9);
+            CJalvizaLib.DrawString(g, DateTime.Today.ToLongDateString() + "印刷", fontBook, Brushes.Black, pt9);
         }
 
         /// <summary>
@@ -1116,7 +1118,7 @@ namespace Libdb
             float ret = 0;
             for(int i=0; i<dv.Count; i++)
             {
-                ret += g.MeasureString(dv[i]["図書名"].ToString(), font, (int)(width+1)).Height;
+                ret += CJalvizaLib.MeasureString(g, dv[i]["図書名"].ToString(), font, (int)(width+1)).Height;
                 ret += 1.5f; // 1.5 mmほど高さを足す 
             }
             return 47f + ret;

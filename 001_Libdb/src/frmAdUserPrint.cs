@@ -609,6 +609,8 @@ namespace Libdb
 			// first row.
 			printPos = 0;
 			printPreviewDialog1.Document = this.printDocument1;
+			// プレビューのたびに印刷の仕方を戻す（Monoでは前のプレビューのものが残り、２回目のプレビューが空になる）。
+			printDocument1.PrintController = new System.Drawing.Printing.StandardPrintController();
 			printPreviewDialog1.MdiParent = this.MdiParent;
 			CJalvizaLib.addMouseWheel2PrintPreviewDialog(printPreviewDialog1);
 			printPreviewDialog1.Show();
@@ -634,7 +636,7 @@ namespace Libdb
 				//タイトル文字列
 				string sTitle = cmbGrade.Text +" "+ cmbClass.Text;
 				Font ftTitle = new Font("ＭＳ Ｐゴシック", 24);
-				e.Graphics.DrawString(sTitle, ftTitle, Brushes.Black, rfTitle);
+				CJalvizaLib.DrawString(e.Graphics, sTitle, ftTitle, Brushes.Black, rfTitle);
 			}
 
 			//日付
@@ -643,7 +645,7 @@ namespace Libdb
 			string sDate = "印刷日　　" + System.DateTime.Today.ToString("d");
 			StringFormat sfDate = new StringFormat();
 			sfDate.Alignment = StringAlignment.Far;
-			e.Graphics.DrawString(sDate, ftDate, Brushes.Black, rfDate, sfDate);
+			CJalvizaLib.DrawString(e.Graphics, sDate, ftDate, Brushes.Black, rfDate, sfDate);
 
 			// The grid starts 12 mm below the 9 mm title box, so 21 mm below the top margin.
 			ostrY = fy + rfTitle.Height + 12;
@@ -703,12 +705,12 @@ namespace Libdb
 			// The seat number is printed only when the list was built by grade and class.
 			if (rdoClassSel.Checked)
 			{
-				g.DrawString(this.dsUserPrint1.印刷リスト[pos].番号.ToString(), ftNum, Brushes.Black, rfNum);
+				CJalvizaLib.DrawString(g, this.dsUserPrint1.印刷リスト[pos].番号.ToString(), ftNum, Brushes.Black, rfNum);
 			}
-			g.DrawString(this.dsUserPrint1.印刷リスト[pos].氏名, ftName, Brushes.Black, rfName);
-			g.DrawString(this.dsUserPrint1.印刷リスト[pos].バーコード, ftBarCord, Brushes.Black, rfBarCord1, sfBarCord);
-			g.DrawString(this.dsUserPrint1.印刷リスト[pos].バーコード, ftBarCord, Brushes.Black, rfBarCord2, sfBarCord);
-			g.DrawString(this.dsUserPrint1.印刷リスト[pos].バーコード, ftBarCord2, Brushes.Black, rfBarCord, sfBarCord);
+			CJalvizaLib.DrawString(g, this.dsUserPrint1.印刷リスト[pos].氏名, ftName, Brushes.Black, rfName);
+			CJalvizaLib.DrawString(g, this.dsUserPrint1.印刷リスト[pos].バーコード, ftBarCord, Brushes.Black, rfBarCord1, sfBarCord);
+			CJalvizaLib.DrawString(g, this.dsUserPrint1.印刷リスト[pos].バーコード, ftBarCord, Brushes.Black, rfBarCord2, sfBarCord);
+			CJalvizaLib.DrawString(g, this.dsUserPrint1.印刷リスト[pos].バーコード, ftBarCord2, Brushes.Black, rfBarCord, sfBarCord);
 		}
 
 		private void printDocument1_EndPrint(object sender, System.Drawing.Printing.PrintEventArgs e)

@@ -202,5 +202,75 @@ namespace Libdb
 		{
 			g.DrawRectangle(pen, rect.X, rect.Y, rect.Width, rect.Height);
 		}
+
+		/// <summary>
+		/// ページの単位がミリのとき、ピクセル単位に切り替えて文字の処理を行い、ミリに戻す。処理には１ミリあたりの
+		/// 横と縦のピクセル数が渡される（ミリ以外の単位なら1）。Windowsではどちらの単位でも同じページになるが、
+		/// Monoのlibgdiplusはミリ単位では文字を正しく描けず、大きさも正しく測れない。
+		/// </summary>
+		private static T InPixel<T>(Graphics g, Func<float, float, T> work)
+		{
+			if (g.PageUnit != GraphicsUnit.Millimeter) return work(1, 1);
+			g.PageUnit = GraphicsUnit.Pixel;
+			try
+			{
+				return work(g.DpiX / 25.4f, g.DpiY / 25.4f);
+			}
+			finally
+			{
+				g.PageUnit = GraphicsUnit.Millimeter;
+			}
+		}
+
+		/// <summary>
+		/// 枠の中に文字列を描く（ミリ単位のページでも描けるように）
+		/// </summary>
+		public static void DrawString(Graphics g, string s, Font font, Brush brush, RectangleF layoutRectangle, StringFormat format)
+		{
+			InPixel(g, (x, y) => {
+				g.DrawString(s, font, brush, new RectangleF(layoutRectangle.X * x, layoutRectangle.Y * y, layoutRectangle.Width * x, layoutRectangle.Height * y), format);
+				return true;
+			});
+		}
+
+		public static void DrawString(Graphics g, string s, Font font, Brush brush, RectangleF layoutRectangle)
+		{
+			DrawString(g, s, font, brush, layoutRectangle, null);
+		}
+
+		/// <summary>
+		/// 位置を指定して文字列を描く（ミリ単位のページでも描けるように）
+		/// </summary>
+		public static void DrawString(Graphics g, string s, Font font, Brush brush, float x, float y)
+		{
+			InPixel(g, (px, py) => {
+				g.DrawString(s, font, brush, x * px, y * py);
+				return true;
+			});
+		}
+
+		public static void DrawString(Graphics g, string s, Font font, Brush brush, PointF point)
+		{
+			DrawString(g, s, font, brush, point.X, point.Y);
+		}
+
+		/// <summary>
+		/// 文字列の大きさを、ページの単位で測る（ミリ単位のページでも測れるように）
+		/// </summary>
+		public static SizeF MeasureString(Graphics g, string s, Font font, SizeF layoutArea)
+		{
+			return InPixel(g, (x, y) => {
+				SizeF size = g.MeasureString(s, font, new SizeF(layoutArea.Width * x, layoutArea.Height * y));
+				return new SizeF(size.Width / x, size.Height / y);
+			});
+		}
+
+		public static SizeF MeasureString(Graphics g, string s, Font font, int width)
+		{
+			return InPixel(g, (x, y) => {
+				SizeF size = g.MeasureString(s, font, (int)(width * x));
+				return new SizeF(size.Width / x, size.Height / y);
+			});
+		}
 	}
 }

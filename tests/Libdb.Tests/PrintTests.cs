@@ -1,6 +1,7 @@
 extern alias libdb;
 using System;
 using System.Data;
+using System.Drawing;
 using System.Drawing.Printing;
 using System.Windows.Forms;
 using libdb::Libdb;
@@ -19,7 +20,23 @@ namespace Libdb.Tests
 			PreviewPrintController preview = new PreviewPrintController();
 			doc.PrintController = preview;
 			doc.Print();
-			return preview.GetPreviewPageInfo().Length;
+			pages = preview.GetPreviewPageInfo();
+			return pages.Length;
+		}
+
+		/// <summary>The pages of the last Preview.</summary>
+		private static PreviewPageInfo[] pages;
+
+		/// <summary>Whether anything is drawn on the first page of the last Preview to the right of the given share of its width.</summary>
+		private static bool InkRightOf(float share)
+		{
+			Image page = pages[0].Image;
+			Bitmap b = new Bitmap(page.Width, page.Height);
+			using (Graphics g = Graphics.FromImage(b)) { g.Clear(Color.White); g.DrawImage(page, 0, 0, page.Width, page.Height); }
+			for (int x = (int)(b.Width * share); x < b.Width; x += 2)
+				for (int y = 0; y < b.Height; y += 2)
+					if (b.GetPixel(x, y).GetBrightness() < 0.5f) return true;
+			return false;
 		}
 
 		private static object Kind(Form f, string name)
@@ -56,12 +73,16 @@ namespace Libdb.Tests
 				Assert.Equal("34", TestDb.Get<TextBox>(f, "txtSassu").Text);
 				TestDb.Get<TextBox>(f, "txtBegin").Text = "x";
 				Assert.Equal("数値を入力してください", TestDb.Messages(() => TestDb.Click(f, "btnAddList_Click")));
+				// The labels' text is drawn, and the 分類 labels stand across the sheet as on Windows.
 				Assert.Equal(2, Preview(f, "printType", Kind(f, "BARCORD_LABEL")));
+				Assert.True(InkRightOf(0));
 				Assert.Equal(2, Preview(f, "printType", Kind(f, "BUNRUI_RABEL")));
+				Assert.True(InkRightOf(0.5f));
 				TestDb.Call(f, "btnList_Click", f, EventArgs.Empty);
 				Assert.Equal(1, ds.T_分類番号.Count);
 				Assert.Equal(1, Preview(f, null, null));
-				Assert.True(Preview(f, "printType", Kind(f, "ZOSYO_GENBO")) >= 2);
+				// Each ledger row is as high as its text measured in millimetres: 34 books fit on a page.
+				Assert.Equal(1, Preview(f, "printType", Kind(f, "ZOSYO_GENBO")));
 				f.Close();
 			}
 		}
@@ -136,6 +157,15 @@ namespace Libdb.Tests
 				Assert.Equal(2, Preview(f, null, null));
 				TestDb.Get<ComboBox>(f, "cmbGrade").SelectedValue = "T";
 				Assert.Equal("a99a", ((DataRow)Assert.Single(ds.印刷リスト.Rows))["バーコード"]);
+				// A second preview from the form lays its pages out again: the first one's controller is not kept.
+				for (int i = 0; i < 2; i++)
+				{
+					TestDb.Click(f, "btnPreviewwithClass_Click");
+					Assert.IsType<StandardPrintController>(TestDb.Get<PrintDocument>(f, "printDocument1").PrintController);
+					PrintPreviewDialog dialog = TestDb.Get<PrintPreviewDialog>(f, "printPreviewDialog1");
+					dialog.PrintPreviewControl.Refresh();
+					dialog.Close();
+				}
 				f.Close();
 			}
 		}
