@@ -72,7 +72,7 @@ namespace Libdb
 				MessageBox.Show(error);
 				return;
 			}
-			btnFind_Click(sender, e);
+			table.Rows.Remove(row);
 		}
 
 		private void btnLost_Click(object sender, System.EventArgs e)
