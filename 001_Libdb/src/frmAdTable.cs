@@ -34,10 +34,12 @@ namespace Libdb
 		/// <summary>
 		/// 表を一覧に渡す。行をそろえてから渡すこと（Monoの一覧は渡されたときに行を読む）。
 		/// 前の表で選ばれていた行の強調は、ここで消す。
+		/// 読むだけの一覧には追加行を持たせない（Monoの一覧は、追加できる空の表に入ると無い行を編集しようとして落ちる）。
 		/// </summary>
 		protected void SetTable(DataTable dt)
 		{
 			for (int i = 0; table != null && i < table.DefaultView.Count; i++) dataGrid1.UnSelect(i);
+			if (this.dataGrid1.ReadOnly) dt.DefaultView.AllowNew = false;
 			this.table = dt;
 			this.dataGrid1.DataSource = dt;
 		}

@@ -33,6 +33,12 @@ namespace TableHandle
 			AddToPanel(NewButton("保存", this.btnSave_Click));
 			// 空の表では、Monoの一覧は最初の行を追加行として扱わないので、表示の前に追加行へ移る。
 			this.Load += delegate { if (this.table.Rows.Count == 0) this.dataGrid1.CurrentCell = new DataGridCell(0, 0); };
+			// Monoの一覧は、行の見出しを押すと入力中の値を捨てるので、その前に入力を確定する。
+			this.dataGrid1.MouseDown += delegate(object sender, MouseEventArgs e){
+				if (this.dataGrid1.HitTest(e.X, e.Y).Type != DataGrid.HitTestType.RowHeader) return;
+				this.dataGrid1.EndEdit(style.GridColumnStyles[this.dataGrid1.CurrentCell.ColumnNumber], this.dataGrid1.CurrentRowIndex, false);
+				this.dataGrid1.BindingContext[this.table].EndCurrentEdit();
+			};
 		}
 
 		/// <summary>表を読み直す。</summary>

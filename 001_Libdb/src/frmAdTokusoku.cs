@@ -592,6 +592,9 @@ namespace Libdb
             // Runs after all three fills, since it looks up 蔵書 rows by key.
             myFillUserTableBook();
             dataGrid1.SetDataBinding(dsTokusoku1, "図書館利用者");
+            // 読むだけの一覧には追加行を持たせない（Monoの一覧は、追加できる空の表に入ると無い行を編集しようとして落ちる）。
+            foreach (string member in new string[] { "図書館利用者", "印刷用" })
+                ((DataView)((CurrencyManager)BindingContext[dsTokusoku1, member]).List).AllowNew = false;
             // The add button is shown only in direct-selection mode.
             btnAddList.Visible = false;
             Cursor.Current = Cursors.Default;

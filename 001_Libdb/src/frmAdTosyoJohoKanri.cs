@@ -18,7 +18,7 @@ namespace Libdb
 		public frmAdTosyoJohoKanri() : base(new DataTable("蔵書"), "蔵書情報管理")
 		{
 			this.dataGrid1.ReadOnly = false;
-			this.ClientSize = new System.Drawing.Size(784, 444);
+			this.ClientSize = new System.Drawing.Size(850, 444);
 			txtFind.Width = 200;
 			rdoTitle.Checked = true;
 			rdoTitle.Text = "図書名";

@@ -16,6 +16,7 @@ namespace Libdb
 		{
 			dtpBegin.Value = new DateTime(DateTime.Today.Year, 1, 1);
 			dtpBegin.Width = dtpEnd.Width = 130;
+			dtpBegin.Format = dtpEnd.Format = DateTimePickerFormat.Short;
 			Label lbl = new Label();
 			lbl.Text = "から";
 			lbl.Width = 30;

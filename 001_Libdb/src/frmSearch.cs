@@ -46,6 +46,7 @@ namespace Libdb
 			this.dataGrid1.Size = new System.Drawing.Size(660, 300);
 			this.dataGrid1.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
 			this.dataGrid1.ReadOnly = true;
+			dtResult.DefaultView.AllowNew = false;
 			this.dataGrid1.DataSource = dtResult;
 			this.label1.Location = new System.Drawing.Point(12, 355);
 			this.label1.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
@@ -75,6 +76,7 @@ namespace Libdb
 			da.SelectCommand.Parameters.Add(CCounterWork.MakeParameter(column, OleDbType.VarWChar, "%" + keyword + "%"));
 			dtResult = new DataTable("蔵書");
 			da.Fill(dtResult);
+			dtResult.DefaultView.AllowNew = false;
 			this.dataGrid1.DataSource = dtResult;
 		}
 

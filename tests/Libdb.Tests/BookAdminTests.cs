@@ -59,6 +59,9 @@ namespace Libdb.Tests
 				db.Work.Kashidashi(lent, 100, DateTime.Today, false);
 				db.Work.RiyosyaSassu_UpDown(100, true);
 				frmAdTosyoJohoKanri f = new frmAdTosyoJohoKanri();
+				// The row of buttons, 無題図書の削除 last, fits in the form.
+				Panel panel = TestDb.Get<Panel>(f, "panel");
+				Assert.True(panel.Controls[panel.Controls.Count - 1].Right <= f.ClientSize.Width);
 				TestDb.Get<TextBox>(f, "txtFind").Text = "猫";
 				TestDb.Click(f, "btnFind_Click");
 				DataTable dt = TestDb.Get<DataTable>(f, "table");

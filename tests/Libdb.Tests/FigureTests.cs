@@ -114,5 +114,30 @@ namespace Libdb.Tests
 				Assert.Equal(new object[] { 2023, 1, 2024, 3 }, new[] { Table(n).Rows[0][0], Table(n).Rows[0][1], Table(n).Rows[1][0], Table(n).Rows[1][1] });
 			}
 		}
+
+		[Fact]
+		public void EmptyReadOnlyListsTakeTheFocus()
+		{
+			using (TestDb db = new TestDb())
+			{
+				// Entering an empty read-only list ended the program while its view allowed new rows, which the grid does not draw.
+				frmAdYoyakuKanri reservations = new frmAdYoyakuKanri();
+				reservations.Show();
+				TestDb.Get<DataGrid>(reservations, "dataGrid1").Focus();
+				reservations.Close();
+				frmSearch search = new frmSearch();
+				search.Show();
+				TestDb.Get<TextBox>(search, "txtKeyword").Text = "qzx";
+				TestDb.Click(search, "btnSearch_Click");
+				TestDb.Get<DataGrid>(search, "dataGrid1").Focus();
+				search.Close();
+				frmAdTokusoku letters = new frmAdTokusoku();
+				letters.Show();
+				TestDb.Get<DataGrid>(letters, "dataGrid1").Focus();
+				TestDb.Get<RadioButton>(letters, "rdoPrintAll").Checked = true;
+				TestDb.Get<DataGrid>(letters, "dataGrid2").Focus();
+				letters.Close();
+			}
+		}
 	}
 }

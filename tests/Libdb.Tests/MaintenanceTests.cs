@@ -58,6 +58,31 @@ namespace Libdb.Tests
 		}
 
 		[Fact]
+		public void ARowTypedBeforeARowHeaderClickIsSavedAndARowWithoutItsKeyIsRefused()
+		{
+			using (TestDb db = new TestDb())
+			{
+				db.Exec("INSERT INTO [選択用(出版社)] VALUES ('講談社')");
+				frmAdTableHandle f = new frmAdTableHandle(CCounterWork.GetConnString(), frmAdTableHandle.TableNames.K_出版社, null);
+				f.Show();
+				DataGrid grid = TestDb.Get<DataGrid>(f, "dataGrid1");
+				grid.CurrentCell = new DataGridCell(1, 0);
+				grid.Controls.OfType<DataGridTextBox>().Single(t => t.Visible).Text = "角川";
+				// A click on the first row's header, to choose it for deletion.
+				System.Drawing.Rectangle cell = grid.GetCellBounds(0, 0);
+				TestDb.Call(grid, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, cell.X - 5, cell.Y + cell.Height / 2, 0));
+				DataTable dt = TestDb.Get<DataTable>(f, "table");
+				dt.Rows[0].Delete();
+				TestDb.Messages(() => TestDb.Click(f, "btnSave_Click"));
+				Assert.Equal("角川", db.Scalar("SELECT 出版社 FROM [選択用(出版社)]"));
+				dt.Rows.Add(DBNull.Value);
+				Assert.StartsWith("保存できませんでした", TestDb.Messages(() => TestDb.Click(f, "btnSave_Click")));
+				Assert.Equal(1L, Convert.ToInt64(db.Scalar("SELECT COUNT(*) FROM [選択用(出版社)]")));
+				f.Close();
+			}
+		}
+
+		[Fact]
 		public void CompactingKeepsTheDataAndReportsALeftoverTemporaryFile()
 		{
 			using (TestDb db = new TestDb())
