@@ -30,7 +30,7 @@ namespace Libdb
 			if (!moved) return;
 			DateTime begin = dtpBegin.Value.Date, end = dtpEnd.Value.Date;
 			DataTable result = Query("SELECT '学年' AS 集計, 図書館利用者.学年 AS 区分, COUNT(*) AS 冊数 FROM T_統計基本 INNER JOIN 図書館利用者 ON T_統計基本.利用者番号 = 図書館利用者.利用者番号 WHERE T_統計基本.貸出日 BETWEEN ? AND ? GROUP BY 図書館利用者.学年 ORDER BY 図書館利用者.学年", begin, end);
-			result.Merge(Query("SELECT '分類' AS 集計, LEFT(蔵書.分類№, 1) AS 区分, COUNT(*) AS 冊数 FROM T_統計基本 INNER JOIN 蔵書 ON T_統計基本.貸出図書番号 = 蔵書.内部図書番号 WHERE T_統計基本.貸出日 BETWEEN ? AND ? GROUP BY LEFT(蔵書.分類№, 1) ORDER BY LEFT(蔵書.分類№, 1)", begin, end));
+			foreach (DataRow row in Query("SELECT '分類' AS 集計, LEFT(蔵書.分類№, 1) AS 区分, COUNT(*) AS 冊数 FROM T_統計基本 INNER JOIN 蔵書 ON T_統計基本.貸出図書番号 = 蔵書.内部図書番号 WHERE T_統計基本.貸出日 BETWEEN ? AND ? GROUP BY LEFT(蔵書.分類№, 1) ORDER BY LEFT(蔵書.分類№, 1)", begin, end).Rows) result.Rows.Add(row.ItemArray);
 			SetTable(result);
 		}
 	}

@@ -57,6 +57,10 @@ namespace Libdb.Tests
 				string counts = "";
 				foreach (DataRow r in Table(f).Rows) counts += r["集計"] + ":" + r["区分"] + "=" + r["冊数"] + " ";
 				Assert.Equal("学年:1=2 学年:2=1 分類:4=1 分類:9=2 ", counts);
+				// A period without loans leaves an empty list.
+				TestDb.Get<DateTimePicker>(f, "dtpBegin").Value = TestDb.Get<DateTimePicker>(f, "dtpEnd").Value = new DateTime(2020, 1, 1);
+				TestDb.Click(f, "btnCount_Click");
+				Assert.Empty(Table(f).Rows);
 			}
 		}
 
