@@ -357,8 +357,6 @@ namespace System.Data.OleDb
 				else { sb.Append(c); i++; }
 			}
 			string result = Regex.Replace(sb.ToString(), @"^\s*DELETE\s+\*\s+FROM", "DELETE FROM", RegexOptions.IgnoreCase);
-			if (!Regex.IsMatch(result, @"\bGROUP\s+BY\b", RegexOptions.IgnoreCase))
-				result = Regex.Replace(result, @"\bHAVING\b", "WHERE", RegexOptions.IgnoreCase);
 			return result;
 		}
 

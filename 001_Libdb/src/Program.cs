@@ -766,16 +766,17 @@ namespace Libdb
             // settings dialog so the connection can be corrected; Cancel ends the program without
             // creating any form.
             while( CCounterWork.CheckExistDatabase() == false ){ 
-                // A new settings dialog is built on every pass, so each retry starts from freshly
-                // loaded settings rather than a reused window.
-                frmAdAppSetting dlg = new frmAdAppSetting();
                 DialogResult ret = MessageBox.Show("データベースに接続できません データベースを設定してください\n\n[再試行]設定画面を開く　[キャンセル]プログラム終了",
                     "データベース接続異常",
                     MessageBoxButtons.RetryCancel,MessageBoxIcon.Stop);
                 if( ret == DialogResult.Cancel )
                     return; 
                 Cursor.Current = Cursors.WaitCursor;
+                // A new settings dialog is built on every pass, so each retry starts from freshly
+                // loaded settings rather than a reused window.
+                frmAdAppSetting dlg = new frmAdAppSetting();
                 dlg.ShowDialog();
+                dlg.Dispose();
             }
             // In search-only mode the search form becomes the main window. The MDI shell, counter
             // menus and admin menu are never created in that mode.
@@ -814,6 +815,7 @@ namespace Libdb
                 setting.LoadAppSetting();
                 string strPass = setting.AdminPassword;
                 string strInput = dlg.txtInput.Text;
+                dlg.Dispose();
                 // The comparison is exact and case-sensitive, with no trimming of the input. On a
                 // mismatch the method returns before the admin menu is enabled.
                 if( strPass != strInput ){
@@ -823,6 +825,8 @@ namespace Libdb
                 // Enabling the admin menu and checking the view item together keeps the two in
                 // step for the toggle above.
                 mnuAdmin.Enabled = mnuViewAdmin.Checked = true;
+            }else{
+                dlg.Dispose();
             }
         }
 
@@ -868,13 +872,15 @@ namespace Libdb
 
         /// <summary>
         /// The settings dialog is modal here, as it is at startup, so the rest of the shell waits
-        /// until it closes.
+        /// until it closes. The maintenance items then use the database it names.
         /// </summary>
         private void menuItem22_Click(object sender, System.EventArgs e)
         {
             Cursor.Current = Cursors.WaitCursor;
             frmAdAppSetting dlg = new frmAdAppSetting();
             dlg.ShowDialog();
+            dlg.Dispose();
+            myConn.ConnectionString = CCounterWork.GetConnString();
         }
 
         private void mnuAdZosyoKanri_Click(object sender, System.EventArgs e)

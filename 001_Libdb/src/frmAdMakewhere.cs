@@ -861,8 +861,7 @@ namespace Libdb
             String strWhere;
 
             // SelectedValue comes from the ValueMember "種別コード" of the bound table, so the code is
-            // written as a bare value. This throws if nothing is selected; myCheckFillField only
-            // checks that the combo's Text is not empty.
+            // written as a bare value. myCheckFillField makes sure that a listed type is selected.
             strWhere = "(" + mf.chk.Text + " = " + mf.cmb.SelectedValue.ToString() + ")";
 
             return strWhere;
@@ -1022,7 +1021,8 @@ namespace Libdb
 
         /// <summary>
         /// A ticked field counts as filled when its boxes and combo are not empty. The end box is
-        /// required only in range mode. Numeric format is not checked here.
+        /// required only in range mode, and the type code must be one of its list. Numeric format
+        /// is not checked here.
         /// </summary>
         private Boolean myCheckFillField()
         {
@@ -1041,6 +1041,7 @@ namespace Libdb
             {
                 if (mf.chk.Checked && mf.cmb.Text == "") { return false; }
             }
+            if (this.chkSyubetsu.Checked && this.cmbSyubetsu.SelectedValue == null) { return false; }
             foreach (myBoolField mf in this.g_boolFields)
             {
                 if (mf.chk.Checked && mf.cmb.Text == "") { return false; }

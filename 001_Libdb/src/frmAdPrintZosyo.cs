@@ -799,23 +799,24 @@ namespace Libdb
             //はじめに蔵書から、種別、年度、登録番号の最大値と最小値を取得しておく
             OleDbDataAdapter syubetsuCmd = new OleDbDataAdapter("SELECT 種別, [種別コード] FROM [選択用(蔵書種別)] ORDER BY [種別コード]", this.myConn);
             // These ranges become the default values for every criterion in myInitParam. Each
-            // aggregate is cast to int, so the columns must be integer typed.
+            // aggregate is cast to int, so the columns must be integer typed. With no books they are
+            // Null, and the range is 0.
             OleDbCommand SelectMaxCommand = new OleDbCommand("SELECT MAX([種別コード]) AS 種別, MAX(購入年度) AS 年度, MAX(登録番号) AS 登録番号, MAX(内部図書番号) AS 内部番号 FROM 蔵書", this.myConn);
             OleDbCommand SelectMinCommand = new OleDbCommand("SELECT MIN([種別コード]) AS 種別, MIN(購入年度) AS 年度, MIN(登録番号) AS 登録番号, MIN(内部図書番号) AS 内部番号 FROM 蔵書",this.myConn);
             this.myConn.Open();
             OleDbDataReader myReader = SelectMaxCommand.ExecuteReader();
             myReader.Read();
-            this.lSyubetsuMax = (int)myReader["種別"];
-            this.lNendoMax = (int)myReader["年度"];
-            this.lTorokuNoMax = (int)myReader["登録番号"];
-            this.lNaibuMax = (int)myReader["内部番号"];
+            this.lSyubetsuMax = (myReader["種別"] as int?) ?? 0;
+            this.lNendoMax = (myReader["年度"] as int?) ?? 0;
+            this.lTorokuNoMax = (myReader["登録番号"] as int?) ?? 0;
+            this.lNaibuMax = (myReader["内部番号"] as int?) ?? 0;
             myReader.Close();
             myReader = SelectMinCommand.ExecuteReader();
             myReader.Read();
-            this.lSyubetsuMin = (int)myReader["種別"];
-            this.lNendoMin = (int)myReader["年度"];
-            this.lTorokuNoMin = (int)myReader["登録番号"];
-            this.lNaibuMin = (int)myReader["内部番号"];
+            this.lSyubetsuMin = (myReader["種別"] as int?) ?? 0;
+            this.lNendoMin = (myReader["年度"] as int?) ?? 0;
+            this.lTorokuNoMin = (myReader["登録番号"] as int?) ?? 0;
+            this.lNaibuMin = (myReader["内部番号"] as int?) ?? 0;
             myReader.Close();
             this.myConn.Close();
             InitDtSyubetsu();
@@ -963,6 +964,8 @@ namespace Libdb
             this.genboPageCount = this.genboPage = 1;
             this.isPreviewGenbo = true;
 
+            // An earlier preview would print with this one's kind and rows, so it is closed.
+            this.printPreviewDialog1.Close();
             this.printPreviewDialog1 = new PrintPreviewDialog();
             this.printPreviewDialog1.Document = printDocument1;
             // プレビューのたびに印刷の仕方を戻す（Monoでは前のプレビューのものが残り、２回目のプレビューが空になる）。
@@ -1237,10 +1240,9 @@ namespace Libdb
                         CJalvizaLib.DrawString(e.Graphics, this.dsPrintReady1.蔵書[this.printPos]._分類_, f, Brushes.Black, x, y);
                     }
                     // 著者名フリガナが記録されているか     And アプリ設定で 著者フリガナ使用か
-                    if (!this.dsPrintReady1.蔵書[this.printPos][this.dsPrintReady1.蔵書.著者名フリガナColumn].Equals(System.DBNull.Value) && csAppSetting.BunruiLabelAuther)
+                    if (!this.dsPrintReady1.蔵書[this.printPos][this.dsPrintReady1.蔵書.著者名フリガナColumn].Equals(System.DBNull.Value) && this.dsPrintReady1.蔵書[this.printPos].著者名フリガナ != "" && csAppSetting.BunruiLabelAuther)
                     {
-                        // Only the first character is used. This requires 著者名フリガナ to be non-empty
-                        // whenever it is non-null.
+                        // Only the first character is used.
                         CJalvizaLib.DrawString(e.Graphics, this.dsPrintReady1.蔵書[this.printPos].著者名フリガナ.Substring(0,1), f, Brushes.Black, x + 2, y + 9);
                     }
                     this.printPos++;

@@ -516,7 +516,7 @@ namespace Libdb
 			dsZosyo dsSource = CreateSourceZousyoTable();
 
 			// ここで、始まりの日付をmcalBegin.SelectionStartに、終りの日付を 
-			System.Data.DataTable dtChecked = CreateCheckedList(mcalBegin.SelectionStart, mcalBegin.SelectionStart.AddDays(duration));
+			System.Data.DataTable dtChecked = CreateCheckedList(mcalBegin.SelectionStart, mcalBegin.SelectionStart.AddDays(duration - 1));
 
 			// ここで統計を計算
 			hoge(dsSource, dsChecked, dsNoChecked, dtChecked);
@@ -570,8 +570,8 @@ namespace Libdb
 		private System.Data.DataTable CreateCheckedList(DateTime dtBegin, DateTime dtEnd)
 		{
 			System.Data.DataTable dt = new DataTable("Checked");
-			// BETWEEN includes both ends, so a duration of 1 covers the start date and the
-			// following day.
+			// BETWEEN includes both ends, so the end is the last day of the period: a duration of
+			// 1 covers the start date alone.
 			System.Data.OleDb.OleDbDataAdapter myAdapter = new System.Data.OleDb.OleDbDataAdapter("SELECT DISTINCT 図書登録番号 FROM [T_蔵書点検] WHERE (点検日 BETWEEN ? AND ?)", myConn);
 			myAdapter.SelectCommand.Parameters.Add(CCounterWork.MakeParameter("点検日1", System.Data.OleDb.OleDbType.DBDate, dtBegin));
 			myAdapter.SelectCommand.Parameters.Add(CCounterWork.MakeParameter("点検日2", System.Data.OleDb.OleDbType.DBDate, dtEnd));
@@ -646,17 +646,17 @@ namespace Libdb
 			if(strFile == "")
 				return false;
 
-			// Opens the file in append mode with Shift_JIS encoding. Choosing an existing file
-			// adds the header and rows to its end.
-			System.IO.StreamWriter sw = new System.IO.StreamWriter(strFile, true, System.Text.Encoding.GetEncoding("shift_jis"));
+			// Opens the file with Shift_JIS encoding. Choosing an existing file replaces its
+			// content.
+			System.IO.StreamWriter sw = new System.IO.StreamWriter(strFile, false, System.Text.Encoding.GetEncoding("shift_jis"));
 			sw.WriteLine(strHeader);
 			foreach(System.Data.DataRow dr in ds.Tables[0].Rows)
 			{
 				for(int i = 0 ; i < nCol ; i++)
 				{
-					// Every field is wrapped in quotes and followed by a comma, so each line ends
-					// with a comma.
-					builder.Append("\"").Append(dr[i].ToString()).Append("\"").Append(",");
+					// Every field is wrapped in quotes, with its own quotes doubled, and followed by a
+					// comma, so each line ends with a comma.
+					builder.Append("\"").Append(dr[i].ToString().Replace("\"", "\"\"")).Append("\"").Append(",");
 				}
 				sw.WriteLine(builder.ToString());
 				// Clears the builder so the next row starts empty.
@@ -753,8 +753,8 @@ namespace Libdb
 				if(z == 0)
 				{
 					if(isPreview)
-						currentPage++;
-					totalPageCount++;
+						totalPageCount++;
+					currentPage++;
 					e.HasMorePages = true;
 					return;
 				}
@@ -764,6 +764,13 @@ namespace Libdb
 			if(printPos == dvZosyo.Count)
 			{
 				e.HasMorePages = false;
+			}
+			else
+			{
+				if(isPreview)
+					totalPageCount++;
+				currentPage++;
+				e.HasMorePages = true;
 			}
 		}
 

@@ -1010,6 +1010,9 @@ namespace Libdb
             // 本日日付
             RectangleF rect10 = new RectangleF(x+87, rect8.Y+rect8.Height, 105, 6);
             CJalvizaLib.DrawString(g, DateTime.Today.ToLongDateString() + "  " + ap.LibraryName, myFont, Brushes.Black, rect10);
+            myFont.Dispose();
+            italicFont.Dispose();
+            pen.Dispose();
 
             return rect8.Y + INTERVAL - rect1.Y;
         }
@@ -1109,6 +1112,10 @@ namespace Libdb
             // The print date goes 1 mm below the last title.
             pt9.Y = rect101.Y = rect101.Y + 1;
             CJalvizaLib.DrawString(g, DateTime.Today.ToLongDateString() + "印刷", fontBook, Brushes.Black, pt9);
+            myFont.Dispose();
+            myFont2.Dispose();
+            pen.Dispose();
+            dashPen.Dispose();
         }
 
         /// <summary>

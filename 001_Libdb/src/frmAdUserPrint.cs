@@ -424,8 +424,8 @@ namespace Libdb
 			daAllUserSel.Fill(this.dsUserPrint1, "図書館利用者");
 			myInitCombobox();
 			rdoClassSel.Checked = true;
-			myRadioChanged(sender, new System.EventArgs());
 			blCanListSel = true;
+			myRadioChanged(sender, new System.EventArgs());
 			System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
 		}
 
@@ -518,8 +518,8 @@ namespace Libdb
 
 		private void myAddList()
 		{
-			// This stays false until Load finishes, so combo and radio events raised while binding
-			// and checking the radio do not fill the list.
+			// This stays false until Load has checked the radio, so combo and radio events raised
+			// while binding and checking it do not fill the list; Load's own call then fills it.
 			if(blCanListSel)
 			{
 				//印刷リストクリア
@@ -567,6 +567,8 @@ namespace Libdb
 			nKey = Convert.ToInt64(dataGrid2[dataGrid2.CurrentCell.RowNumber, 0]);
 			DataRow dr = this.dsUserPrint1.印刷リスト.Rows.Find(nKey);
 			dr.Delete();
+			// The list is not saved, so the row leaves the list at once and is not printed.
+			dr.AcceptChanges();
 		}
 
 		private void btnPreviewwithClass_Click(object sender, System.EventArgs e)
@@ -637,6 +639,7 @@ namespace Libdb
 				string sTitle = cmbGrade.Text +" "+ cmbClass.Text;
 				Font ftTitle = new Font("ＭＳ Ｐゴシック", 24);
 				CJalvizaLib.DrawString(e.Graphics, sTitle, ftTitle, Brushes.Black, rfTitle);
+				ftTitle.Dispose();
 			}
 
 			//日付
@@ -646,6 +649,8 @@ namespace Libdb
 			StringFormat sfDate = new StringFormat();
 			sfDate.Alignment = StringAlignment.Far;
 			CJalvizaLib.DrawString(e.Graphics, sDate, ftDate, Brushes.Black, rfDate, sfDate);
+			ftDate.Dispose();
+			sfDate.Dispose();
 
 			// The grid starts 12 mm below the 9 mm title box, so 21 mm below the top margin.
 			ostrY = fy + rfTitle.Height + 12;
@@ -711,6 +716,11 @@ namespace Libdb
 			CJalvizaLib.DrawString(g, this.dsUserPrint1.印刷リスト[pos].バーコード, ftBarCord, Brushes.Black, rfBarCord1, sfBarCord);
 			CJalvizaLib.DrawString(g, this.dsUserPrint1.印刷リスト[pos].バーコード, ftBarCord, Brushes.Black, rfBarCord2, sfBarCord);
 			CJalvizaLib.DrawString(g, this.dsUserPrint1.印刷リスト[pos].バーコード, ftBarCord2, Brushes.Black, rfBarCord, sfBarCord);
+			ftNum.Dispose();
+			ftName.Dispose();
+			ftBarCord.Dispose();
+			ftBarCord2.Dispose();
+			sfBarCord.Dispose();
 		}
 
 		private void printDocument1_EndPrint(object sender, System.Drawing.Printing.PrintEventArgs e)

@@ -424,6 +424,7 @@ namespace Libdb{
 				}
 				//2数値への変換
 				try{
+					t_kumi = t_bango = 0;
 					t_BookNo = Convert.ToInt64(t_LineData[0]);
 					t_Gakunen = t_LineData[1].Substring(0,1);			
 					if(t_LineData.Length > 2){
@@ -617,10 +618,10 @@ namespace Libdb{
 				start = end;
 				end = swap;
 			}
-			cmd1.Parameters.Add(MakeParameter("利用者番号",OleDbType.VarWChar, start));
-			cmd2.Parameters.Add(MakeParameter("利用者番号",OleDbType.VarWChar, start));
-			cmd1.Parameters.Add(MakeParameter("利用者番号",OleDbType.VarWChar, end));
-			cmd2.Parameters.Add(MakeParameter("利用者番号",OleDbType.VarWChar, end));
+			cmd1.Parameters.Add(MakeParameter("利用者番号",OleDbType.Integer, start));
+			cmd2.Parameters.Add(MakeParameter("利用者番号",OleDbType.Integer, start));
+			cmd1.Parameters.Add(MakeParameter("利用者番号",OleDbType.Integer, end));
+			cmd2.Parameters.Add(MakeParameter("利用者番号",OleDbType.Integer, end));
 
 			try{
 				cmd2.ExecuteNonQuery();
@@ -661,6 +662,8 @@ namespace Libdb{
 
 			fi2 = new FileInfo(PickUpFileName(appSetting.ConnectionString));
 			try{
+				// A copy left by an earlier run whose copy back failed is removed first.
+				fi.Delete();
 				jec.CompactDatabase(appSetting.ConnectionString,"Data Source=" + fi.FullName);
 				fi.CopyTo(fi2.FullName,true);
 			}catch(Exception e){
@@ -836,7 +839,7 @@ namespace Libdb{
 		private bool AddZosyo_IsAlreadyRegist(string TourokuNo, string SyubetsuCode){
 			long t_TourokuNo;
 			int t_SyubetsuCode;
-			string t_sql = "SELECT COUNT(内部図書番号) FROM 蔵書 HAVING (登録番号 = ? AND 種別コード = ?)";
+			string t_sql = "SELECT COUNT(内部図書番号) FROM 蔵書 WHERE (登録番号 = ? AND 種別コード = ?)";
 			OleDbCommand oleDb = new OleDbCommand(t_sql,myConn);
 			
 			//エンコードに失敗したら例外。

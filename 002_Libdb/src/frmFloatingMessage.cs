@@ -34,6 +34,7 @@ namespace Libdb
 				{
 					components.Dispose();
 				}
+				timer1.Dispose();
 			}
 			base.Dispose( disposing );
 		}

@@ -19,7 +19,7 @@ namespace Libdb.Tests
 			{
 				db.AddBook(5, "既存の本");
 				frmAdZosyoadd f = new frmAdZosyoadd();
-				TestDb.Get<TextBox>(f, "txtCSV").Text = "10,1,走れメロス,ハシレメロス,太宰治,ダザイオサム,新潮社,1940,,4-10,,500,913.6,図書館,2024,1,,\r\n5,1,重複\r\n11,1\r\n12,1,人間失格";
+				TestDb.Get<TextBox>(f, "txtCSV").Text = "10,1,走れメロス,ハシレメロス,太宰治,ダザイオサム,新潮社,1940,,4-10,,500,913.6,図書館,2024,1,,\r\n10,1,重複\r\n11,1\r\n12,1,人間失格";
 				Assert.Equal("2冊登録しました", TestDb.Messages(() => TestDb.Click(f, "btnAdd_Click")));
 				Assert.Equal(3, db.Scalar("SELECT COUNT(*) FROM 蔵書"));
 				Assert.Equal("913.6", db.Scalar("SELECT 分類№ FROM 蔵書 WHERE 登録番号 = 10"));

@@ -83,7 +83,7 @@ namespace Libdb.Tests
 		}
 
 		[Fact]
-		public void CompactingKeepsTheDataAndReportsALeftoverTemporaryFile()
+		public void CompactingKeepsTheDataAndGetsPastALeftoverTemporaryFile()
 		{
 			using (TestDb db = new TestDb())
 			{
@@ -94,10 +94,12 @@ namespace Libdb.Tests
 				Assert.Equal("データベースの最適化が終了しました", TestDb.Messages(() => work.CompactDatabase()));
 				Assert.Equal("坊っちゃん", db.Scalar("SELECT 図書名 FROM 蔵書"));
 				Assert.False(File.Exists(temp));
+				// A copy left behind when an earlier copy back failed.
 				File.WriteAllText(temp, "");
 				try
 				{
-					Assert.StartsWith("データベースの最適化を行うことができませんでした", TestDb.Messages(() => work.CompactDatabase()));
+					Assert.Equal("データベースの最適化が終了しました", TestDb.Messages(() => work.CompactDatabase()));
+					Assert.False(File.Exists(temp));
 				}
 				finally { File.Delete(temp); }
 			}
@@ -109,9 +111,20 @@ namespace Libdb.Tests
 			using (TestDb db = new TestDb())
 			{
 				db.AddBook(1, "走れメロス", "太宰 治");
+				string other = Path.Combine(db.Folder, "other.mdb");
+				File.Copy(db.File, other);
 				CThreadWork work = new CThreadWork(new OleDbConnection(CCounterWork.GetConnString()));
 				Assert.Equal("検索テーブルの再構築が終了しました", TestDb.Messages(() => work.CreateSearchTable()));
 				Assert.Equal("走れメロス", db.Scalar("SELECT 図書名検索用 FROM T_検索テーブル"));
+				// Once the settings name another database, the menu's rebuild fills that one's table.
+				Form1 main = new Form1();
+				TestDb.Dialogs(() => TestDb.Click(main, "menuItem22_Click"), d =>
+				{
+					TestDb.Get<System.Collections.Generic.Dictionary<string, Control>>(d, "fields")["DatabaseFile"].Text = other;
+					TestDb.Click(d, "btnSave_Click");
+				});
+				TestDb.Messages(() => TestDb.Click(main, "mnuCreateSearchTable_Click"));
+				main.Dispose();
 				frmSearch f = new frmSearch();
 				TestDb.Get<TextBox>(f, "txtKeyword").Text = "メロス";
 				TestDb.Click(f, "btnSearch_Click");

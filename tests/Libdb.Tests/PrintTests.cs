@@ -1,5 +1,6 @@
 extern alias libdb;
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
 using System.Drawing.Printing;
@@ -49,8 +50,13 @@ namespace Libdb.Tests
 		{
 			using (TestDb db = new TestDb())
 			{
+				// With no books yet the form opens.
+				frmAdPrintZosyo empty = new frmAdPrintZosyo();
+				empty.Show();
+				empty.Close();
 				db.Exec("INSERT INTO T_分類番号 (分類, 項目) VALUES ('913', '日本文学')");
 				for (int i = 1; i <= 40; i++) db.AddBook(i, "本" + i, year: i <= 20 ? 2023 : 2024);
+				db.Exec("UPDATE 蔵書 SET 著者名フリガナ = '' WHERE 登録番号 = 3");
 				db.AddBook(1, "種別2の本", kind: 2);
 				frmAdPrintZosyo f = new frmAdPrintZosyo();
 				f.Show();
@@ -76,6 +82,11 @@ namespace Libdb.Tests
 				// The labels' text is drawn, and the 分類 labels stand across the sheet as on Windows.
 				Assert.Equal(2, Preview(f, "printType", Kind(f, "BARCORD_LABEL")));
 				Assert.True(InkRightOf(0));
+				// The author's first letter is printed on the 分類 labels; a book whose reading is empty has none.
+				CAppSetting setting = new CAppSetting();
+				setting.LoadAppSetting();
+				setting.BunruiLabelAuther = true;
+				setting.SaveAppSetting();
 				Assert.Equal(2, Preview(f, "printType", Kind(f, "BUNRUI_RABEL")));
 				Assert.True(InkRightOf(0.5f));
 				TestDb.Call(f, "btnList_Click", f, EventArgs.Empty);
@@ -100,6 +111,13 @@ namespace Libdb.Tests
 				TestDb.Get<RadioButton>(f, "rdoAdvance").Checked = true;
 				TestDb.Dialogs(() => TestDb.Click(f, "btnAddList_Advance_Click"), w =>
 				{
+					// A type typed in that is not one of the list is not taken.
+					TestDb.Get<CheckBox>(w, "chkSyubetsu").Checked = true;
+					ComboBox kind = TestDb.Get<ComboBox>(w, "cmbSyubetsu");
+					kind.SelectedIndex = -1;
+					kind.Text = "なし";
+					Assert.Equal("入力されていない項目があります。", TestDb.Messages(() => TestDb.Click(w, "button1_Click")));
+					TestDb.Get<CheckBox>(w, "chkSyubetsu").Checked = false;
 					TestDb.Get<CheckBox>(w, "chkTitle").Checked = true;
 					TestDb.Get<TextBox>(w, "txtTitle").Text = "猫";
 					TestDb.Get<ComboBox>(w, "cmbTitle").SelectedIndex = 3;
@@ -124,6 +142,7 @@ namespace Libdb.Tests
 				db.AddBook(2, "見つからない本");
 				db.AddBook(3, "別の分類", bunrui: "480");
 				db.Work.ZosyoTenken(a, 1);
+				for (int i = 10; i < 60; i++) db.Work.ZosyoTenken(db.AddBook(i, "本" + i), 1);
 				frmAdTenkenKekkaSyori f = new frmAdTenkenKekkaSyori();
 				f.Show();
 				TestDb.Get<ListBox>(f, "lstSyozai").SetSelected(0, true);
@@ -132,10 +151,17 @@ namespace Libdb.Tests
 				TestDb.Get<TextBox>(f, "txtDuration").Text = "2";
 				TestDb.Get<TextBox>(f, "txtBunrui").Text = "9";
 				TestDb.Click(f, "btnExecute2_Click");
-				Assert.Equal("1", TestDb.Get<TextBox>(f, "txtCheckedNum").Text);
+				Assert.Equal("51", TestDb.Get<TextBox>(f, "txtCheckedNum").Text);
 				Assert.Equal("1", TestDb.Get<TextBox>(f, "txtNoCheckedNum").Text);
 				TestDb.Click(f, "btnPreviwNoChecked_Click");
 				Assert.Equal(1, Preview(f, null, null));
+				// A print after the preview numbers its pages 1/2 and 2/2.
+				TestDb.Click(f, "btnPreviewChecked_Click");
+				Assert.Equal(2, Preview(f, null, null));
+				List<string> labels = new List<string>();
+				TestDb.Get<PrintDocument>(f, "printDocument1").QueryPageSettings += (s, e) => labels.Add(TestDb.Get<int>(f, "currentPage") + "/" + TestDb.Get<int>(f, "totalPageCount"));
+				Preview(f, null, null);
+				Assert.Equal(new[] { "1/2", "2/2" }, labels);
 				f.Close();
 			}
 		}
@@ -166,6 +192,16 @@ namespace Libdb.Tests
 					dialog.PrintPreviewControl.Refresh();
 					dialog.Close();
 				}
+				// A user taken off a list built one by one is not printed.
+				TestDb.Get<RadioButton>(f, "rdoUserSel").Checked = true;
+				for (int i = 0; i < 2; i++)
+				{
+					TestDb.Get<DataGrid>(f, "dataGrid1").CurrentRowIndex = i;
+					TestDb.Click(f, "btnAddList_Click");
+				}
+				TestDb.Get<DataGrid>(f, "dataGrid2").CurrentCell = new DataGridCell(0, 0);
+				TestDb.Click(f, "btnDelUser_Click");
+				Assert.Equal(1, Preview(f, null, null));
 				f.Close();
 			}
 		}

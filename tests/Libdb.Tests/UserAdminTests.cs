@@ -73,9 +73,11 @@ namespace Libdb.Tests
 				TestDb.Dialogs(() => TestDb.Click(f, "btnRangeDelete_Click"), d => d.DialogResult = DialogResult.OK);
 				Assert.Equal(2, TestDb.Get<DataTable>(f, "table").Rows.Count);
 				Assert.Equal(0, db.Scalar("SELECT COUNT(*) FROM 利用者住所"));
-				MemoryStream csv = new MemoryStream(Encoding.UTF8.GetBytes("4,2,5,7\n9,3,1,1\n"));
-				Assert.Equal(1, db.Work.ChangeUserClass(new StreamReader(csv)));
+				// A line without class and number gives 0 for both, not the previous line's.
+				MemoryStream csv = new MemoryStream(Encoding.UTF8.GetBytes("4,2,5,7\n5,Ｇ\n9,3,1,1\n"));
+				Assert.Equal(2, db.Work.ChangeUserClass(new StreamReader(csv)));
 				Assert.Equal("2", db.Scalar("SELECT 学年 FROM 図書館利用者 WHERE 利用者番号 = 4 AND 組 = 5 AND 番号 = 7"));
+				Assert.Equal(1, db.Scalar("SELECT COUNT(*) FROM 図書館利用者 WHERE 利用者番号 = 5 AND 組 = 0 AND 番号 = 0"));
 				TestDb.Click(f, "btnHankaku_Click");
 				Assert.Equal("G", db.Scalar("SELECT 学年 FROM 図書館利用者 WHERE 利用者番号 = 5"));
 				foreach (Form open in Application.OpenForms)
