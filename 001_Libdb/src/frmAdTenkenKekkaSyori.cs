@@ -678,7 +678,9 @@ namespace Libdb
 				return;
 			}
 			// The preview dialog is disposed when the user closes it, so a new one is created
-			// before it is shown again.
+			// before it is shown again. An open preview is closed first, as it would print with
+			// this one's kind and rows.
+			printPreviewDialog1.Close();
 			if(printPreviewDialog1.IsDisposed)
 				printPreviewDialog1 = new PrintPreviewDialog();
 			// Resets the page state so that each preview starts from the first row and page 1.

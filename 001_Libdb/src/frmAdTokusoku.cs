@@ -891,7 +891,9 @@ namespace Libdb
             }
 
             // A form shown with Show is disposed when closed, so the dialog is recreated for each
-            // later preview. The new one has none of the designer settings.
+            // later preview. The new one has none of the designer settings. An open preview is
+            // closed first, as it would print with this one's kind.
+            this.printPreviewDialog1.Close();
             if (printPreviewDialog1.IsDisposed)
                 this.printPreviewDialog1 = new PrintPreviewDialog();
             this.printPreviewDialog1.Document = printDocument1;
