@@ -50,9 +50,9 @@ namespace Libdb
         private System.Windows.Forms.MenuItem mnuAdUserAdd;
         private System.Windows.Forms.MenuItem menuItem1;
         private System.Windows.Forms.MenuItem mnuAdUserInfo;
-        private System.Windows.Forms.MenuItem mnuAdUserPring;
+        private System.Windows.Forms.MenuItem mnuAdUserPrint;
         private System.Windows.Forms.MenuItem mnuAdKashiInfoKanri;
-        private System.Windows.Forms.MenuItem mnuAdKashiTokusok;
+        private System.Windows.Forms.MenuItem mnuAdKashiTokusoku;
         private System.Windows.Forms.MenuItem menuItem2;
         private System.Windows.Forms.MenuItem mnuAdKashiToukei;
         private System.Windows.Forms.MenuItem menuItem6;
@@ -74,7 +74,7 @@ namespace Libdb
         private System.Windows.Forms.MenuItem mnuCreateSearchTable;
         private System.Windows.Forms.MenuItem menuItem43;
         private System.Windows.Forms.MenuItem mnuKashiHenSetting;
-        private System.Windows.Forms.MenuItem numAdEditTableUser;
+        private System.Windows.Forms.MenuItem mnuAdEditTableUser;
         private System.Windows.Forms.MenuItem mnuAdEditTableKashidashi;
         private System.Windows.Forms.MenuItem mnuAdEditTableYoyaku;
         private System.Windows.Forms.MenuItem mnuAdEditTableUserAddr;
@@ -166,12 +166,12 @@ namespace Libdb
             this.mnuAdUserInfo = new System.Windows.Forms.MenuItem();
             this.menuItem1 = new System.Windows.Forms.MenuItem();
             this.mnuAdUserAdd = new System.Windows.Forms.MenuItem();
-            this.mnuAdUserPring = new System.Windows.Forms.MenuItem();
+            this.mnuAdUserPrint = new System.Windows.Forms.MenuItem();
             this.menuItem20 = new System.Windows.Forms.MenuItem();
             this.mnuAdKashiInfoKanri = new System.Windows.Forms.MenuItem();
             this.menuItem2 = new System.Windows.Forms.MenuItem();
             this.mnuAdKashiToukei = new System.Windows.Forms.MenuItem();
-            this.mnuAdKashiTokusok = new System.Windows.Forms.MenuItem();
+            this.mnuAdKashiTokusoku = new System.Windows.Forms.MenuItem();
             this.menuItem21 = new System.Windows.Forms.MenuItem();
             this.mnuAdYoyakuKanri = new System.Windows.Forms.MenuItem();
             this.menuItem11 = new System.Windows.Forms.MenuItem();
@@ -184,7 +184,7 @@ namespace Libdb
             this.mnuAdEditTableKashidashi = new System.Windows.Forms.MenuItem();
             this.mnuAdEditTableYoyaku = new System.Windows.Forms.MenuItem();
             this.menuItem16 = new System.Windows.Forms.MenuItem();
-            this.numAdEditTableUser = new System.Windows.Forms.MenuItem();
+            this.mnuAdEditTableUser = new System.Windows.Forms.MenuItem();
             this.mnuAdEditTableUserAddr = new System.Windows.Forms.MenuItem();
             this.menuItem17 = new System.Windows.Forms.MenuItem();
             this.mnuAdEditTableSyubetsu = new System.Windows.Forms.MenuItem();
@@ -410,7 +410,7 @@ namespace Libdb
             this.mnuAdUserInfo,
             this.menuItem1,
             this.mnuAdUserAdd,
-            this.mnuAdUserPring});
+            this.mnuAdUserPrint});
             this.mnuAdUser.Text = "利用者";
             // 
             // mnuAdUserInfo
@@ -430,11 +430,11 @@ namespace Libdb
             this.mnuAdUserAdd.Text = "利用者追加";
             this.mnuAdUserAdd.Click += new System.EventHandler(this.mnuAdUserAdd_Click);
             // 
-            // mnuAdUserPring
+            // mnuAdUserPrint
             // 
-            this.mnuAdUserPring.Index = 3;
-            this.mnuAdUserPring.Text = "利用者バーコード";
-            this.mnuAdUserPring.Click += new System.EventHandler(this.mnuAdUserPring_Click);
+            this.mnuAdUserPrint.Index = 3;
+            this.mnuAdUserPrint.Text = "利用者バーコード";
+            this.mnuAdUserPrint.Click += new System.EventHandler(this.mnuAdUserPrint_Click);
             // 
             // menuItem20
             // 
@@ -443,7 +443,7 @@ namespace Libdb
             this.mnuAdKashiInfoKanri,
             this.menuItem2,
             this.mnuAdKashiToukei,
-            this.mnuAdKashiTokusok});
+            this.mnuAdKashiTokusoku});
             this.menuItem20.Text = "貸出情報";
             // 
             // mnuAdKashiInfoKanri
@@ -463,11 +463,11 @@ namespace Libdb
             this.mnuAdKashiToukei.Text = "貸出統計";
             this.mnuAdKashiToukei.Click += new System.EventHandler(this.mnuAdKashiToukei_Click);
             // 
-            // mnuAdKashiTokusok
+            // mnuAdKashiTokusoku
             // 
-            this.mnuAdKashiTokusok.Index = 3;
-            this.mnuAdKashiTokusok.Text = "督促状印刷";
-            this.mnuAdKashiTokusok.Click += new System.EventHandler(this.mnuAdKashiTokusok_Click);
+            this.mnuAdKashiTokusoku.Index = 3;
+            this.mnuAdKashiTokusoku.Text = "督促状印刷";
+            this.mnuAdKashiTokusoku.Click += new System.EventHandler(this.mnuAdKashiTokusoku_Click);
             // 
             // menuItem21
             // 
@@ -521,7 +521,7 @@ namespace Libdb
             this.mnuAdEditTableKashidashi,
             this.mnuAdEditTableYoyaku,
             this.menuItem16,
-            this.numAdEditTableUser,
+            this.mnuAdEditTableUser,
             this.mnuAdEditTableUserAddr,
             this.menuItem17,
             this.mnuAdEditTableSyubetsu,
@@ -566,11 +566,11 @@ namespace Libdb
             this.menuItem16.Index = 3;
             this.menuItem16.Text = "-";
             // 
-            // numAdEditTableUser
+            // mnuAdEditTableUser
             // 
-            this.numAdEditTableUser.Index = 4;
-            this.numAdEditTableUser.Text = "図書館利用者";
-            this.numAdEditTableUser.Click += new System.EventHandler(this.numAdEditTableUser_Click);
+            this.mnuAdEditTableUser.Index = 4;
+            this.mnuAdEditTableUser.Text = "図書館利用者";
+            this.mnuAdEditTableUser.Click += new System.EventHandler(this.mnuAdEditTableUser_Click);
             // 
             // mnuAdEditTableUserAddr
             // 
@@ -716,7 +716,7 @@ namespace Libdb
             // 
             this.mnuAdAppSetting.Index = 12;
             this.mnuAdAppSetting.Text = "設定";
-            this.mnuAdAppSetting.Click += new System.EventHandler(this.menuItem22_Click);
+            this.mnuAdAppSetting.Click += new System.EventHandler(this.mnuAdAppSetting_Click);
             // 
             // menuItem3
             // 
@@ -874,7 +874,7 @@ namespace Libdb
         /// The settings dialog is modal here, as it is at startup, so the rest of the shell waits
         /// until it closes. The maintenance items then use the database it names.
         /// </summary>
-        private void menuItem22_Click(object sender, System.EventArgs e)
+        private void mnuAdAppSetting_Click(object sender, System.EventArgs e)
         {
             Cursor.Current = Cursors.WaitCursor;
             frmAdAppSetting dlg = new frmAdAppSetting();
@@ -919,7 +919,7 @@ namespace Libdb
 
         }
 
-        private void mnuAdUserPring_Click(object sender, System.EventArgs e)
+        private void mnuAdUserPrint_Click(object sender, System.EventArgs e)
         {
             myOpenForm(new frmAdUserPrint());
         }
@@ -934,7 +934,7 @@ namespace Libdb
             myOpenForm(new frmAdToukei());
         }
 
-        private void mnuAdKashiTokusok_Click(object sender, System.EventArgs e)
+        private void mnuAdKashiTokusoku_Click(object sender, System.EventArgs e)
         {
             myOpenForm(new frmAdTokusoku());
         }
@@ -1083,7 +1083,7 @@ namespace Libdb
             this.ShowDataTable(frmAdTableHandle.TableNames.T_蔵書);
         }
 
-        private void numAdEditTableUser_Click(object sender, System.EventArgs e)
+        private void mnuAdEditTableUser_Click(object sender, System.EventArgs e)
         {
             this.ShowDataTable(frmAdTableHandle.TableNames.T_図書館利用者);
         }

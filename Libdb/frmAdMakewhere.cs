@@ -10,7 +10,7 @@ namespace Libdb
     public class frmAdMakewhere : Form
     {
         private System.Windows.Forms.Label label1;
-        private System.Windows.Forms.Button button1;
+        private System.Windows.Forms.Button btnExecute;
         private System.Windows.Forms.CheckBox chkTitle;
         private System.Windows.Forms.CheckBox chkAuther;
         private System.Windows.Forms.CheckBox chkNaibuNo;
@@ -117,7 +117,7 @@ namespace Libdb
             this.chkTheme = new CheckBox();
             this.chkFumei = new CheckBox();
             this.chkYoyaku = new CheckBox();
-            this.button1 = new Button();
+            this.btnExecute = new Button();
             this.txtTitle = new TextBox();
             this.txtAuther = new TextBox();
             this.txtBunrui = new TextBox();
@@ -271,11 +271,11 @@ namespace Libdb
             this.chkYoyaku.TabIndex = 1;
             this.chkYoyaku.Text = "予約中";
             this.chkYoyaku.CheckedChanged += new EventHandler(this.myDispControl);
-            this.button1.Location = new Point(672, 560);
-            this.button1.Name = "button1";
-            this.button1.TabIndex = 2;
-            this.button1.Text = "実行";
-            this.button1.Click += new EventHandler(this.button1_Click);
+            this.btnExecute.Location = new Point(672, 560);
+            this.btnExecute.Name = "btnExecute";
+            this.btnExecute.TabIndex = 2;
+            this.btnExecute.Text = "実行";
+            this.btnExecute.Click += new EventHandler(this.btnExecute_Click);
             this.txtTitle.Location = new Point(152, 56);
             this.txtTitle.Name = "txtTitle";
             this.txtTitle.Size = new Size(160, 19);
@@ -516,7 +516,7 @@ namespace Libdb
             this.oleDbSelectCommand1.Connection = this.myConn;
             base.AutoScaleBaseSize = new Size(5, 12);
             this.ClientSize = new Size(760, 589);
-            base.Controls.AddRange(new Control[] { this.lblNaibu, this.cmbTitle, this.txtTitle, this.button1, this.chkTitle, this.label1, this.chkAuther, this.chkNaibuNo, this.chkTourokuNo, this.chkISBN, this.chkSousyo, this.chkBunrui, this.chkPublisher, this.chkKubetsu, this.chkSyozai, this.chkPubNendo, this.chkKounyuNendo, this.chkKashidashi, this.chkSyubetsu, this.chkTheme, this.chkFumei, this.chkYoyaku, this.txtAuther, this.txtBunrui, this.txtPublisher, this.txtSousyo, this.txtISBN, this.txtKounyuNendoBegin, this.txtPubNendoBegin, this.txtTourokuNoBegin, this.txtNaibuBegin, this.txtKounyuNendoEnd, this.txtNaibuEnd, this.txtPubNendoEnd, this.txtTourokuNoEnd, this.cmbAuther, this.cmbBunrui, this.cmbPublisher, this.cmbISBN, this.cmbSousyo, this.cmbTourokuNo, this.cmbNaibu, this.cmbPubYear, this.cmbKounyuNendo, this.cmbSyubetsu, this.cmbKashidashi, this.cmbFumei, this.cmbTheme, this.cmbKubetsu, this.cmbSyozai, this.cmbYoyaku, this.txtHaikaEnd, this.chkHaika, this.txtHaikaBegin, this.cmbHaika, this.lblTouroku, this.lblKounyuNendo, this.lblPubNendo, this.lblHaika });
+            base.Controls.AddRange(new Control[] { this.lblNaibu, this.cmbTitle, this.txtTitle, this.btnExecute, this.chkTitle, this.label1, this.chkAuther, this.chkNaibuNo, this.chkTourokuNo, this.chkISBN, this.chkSousyo, this.chkBunrui, this.chkPublisher, this.chkKubetsu, this.chkSyozai, this.chkPubNendo, this.chkKounyuNendo, this.chkKashidashi, this.chkSyubetsu, this.chkTheme, this.chkFumei, this.chkYoyaku, this.txtAuther, this.txtBunrui, this.txtPublisher, this.txtSousyo, this.txtISBN, this.txtKounyuNendoBegin, this.txtPubNendoBegin, this.txtTourokuNoBegin, this.txtNaibuBegin, this.txtKounyuNendoEnd, this.txtNaibuEnd, this.txtPubNendoEnd, this.txtTourokuNoEnd, this.cmbAuther, this.cmbBunrui, this.cmbPublisher, this.cmbISBN, this.cmbSousyo, this.cmbTourokuNo, this.cmbNaibu, this.cmbPubYear, this.cmbKounyuNendo, this.cmbSyubetsu, this.cmbKashidashi, this.cmbFumei, this.cmbTheme, this.cmbKubetsu, this.cmbSyozai, this.cmbYoyaku, this.txtHaikaEnd, this.chkHaika, this.txtHaikaBegin, this.cmbHaika, this.lblTouroku, this.lblKounyuNendo, this.lblPubNendo, this.lblHaika });
             base.Name = "frmAdMakewhere";
             this.Text = "frmAdMakewhere";
             base.Load += new EventHandler(this.frmAdMakewhere_Load);
@@ -654,7 +654,7 @@ namespace Libdb
         /// returns. If any ticked field is left blank, the form stays open and g_strWherePhrase
         /// keeps its old value.
         /// </summary>
-        private void button1_Click(object sender, EventArgs e)
+        private void btnExecute_Click(object sender, EventArgs e)
         {
             if (!this.myCheckFillField())
             {

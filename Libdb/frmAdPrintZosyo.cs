@@ -1442,7 +1442,7 @@ namespace Libdb
 
             // The header row returns a fixed 7 mm. Data rows start 7 mm below it, plus the 1 mm
             // added before each row.
-            yDefault += this.printoZosyoGenboPrintOne(e.Graphics, dsPrintReady1, this.printPos, xDefault, yDefault, true);
+            yDefault += this.printZosyoGenboOne(e.Graphics, dsPrintReady1, this.printPos, xDefault, yDefault, true);
 
             // The cap of 50 is a safety limit. In practice the 280 mm check or the end of the data
             // ends the page first.
@@ -1456,7 +1456,7 @@ namespace Libdb
                 yDefault += 1;
                 // A return of 0 means the row would pass 280 mm. The row is then not drawn and
                 // printPos is not advanced, so the same row is printed first on the next page.
-                float d = this.printoZosyoGenboPrintOne(e.Graphics, dsPrintReady1, this.printPos, xDefault, yDefault, false);
+                float d = this.printZosyoGenboOne(e.Graphics, dsPrintReady1, this.printPos, xDefault, yDefault, false);
                 if(d == 0)
                 {
                     // The total is only counted during the preview pass. Counting during the real
@@ -1492,7 +1492,7 @@ namespace Libdb
         /// <param name="y"></param>
         /// <param name="isTitle"></param>
         /// <returns></returns>
-        private float printoZosyoGenboPrintOne(Graphics g, dsPrintReady ds, int pos, float x, float y, bool isTitle)
+        private float printZosyoGenboOne(Graphics g, dsPrintReady ds, int pos, float x, float y, bool isTitle)
         {
             RectangleF[] r = new RectangleF[BARCORD_LABEL_COUNT_V];
             // These are column widths in mm. The last entry starts at the full 180 mm width and is

@@ -27,7 +27,7 @@ namespace Libdb
 		private System.Windows.Forms.Button btnDispChecked;
 		private System.Windows.Forms.Button btnDispNoChecked;
 		private System.Windows.Forms.Button btnPreviewChecked;
-		private System.Windows.Forms.Button btnPreviwNoChecked;
+		private System.Windows.Forms.Button btnPreviewNoChecked;
 		private System.Windows.Forms.Button btnExit;
 		private System.Windows.Forms.Label label10;
 		private System.ComponentModel.Container components = null;
@@ -110,7 +110,7 @@ namespace Libdb
 			this.txtNoCheckedNum = new System.Windows.Forms.TextBox();
 			this.label9 = new System.Windows.Forms.Label();
 			this.btnPreviewChecked = new System.Windows.Forms.Button();
-			this.btnPreviwNoChecked = new System.Windows.Forms.Button();
+			this.btnPreviewNoChecked = new System.Windows.Forms.Button();
 			this.btnExit = new System.Windows.Forms.Button();
 			this.label10 = new System.Windows.Forms.Label();
 			this.btnExecute2 = new System.Windows.Forms.Button();
@@ -292,14 +292,14 @@ namespace Libdb
 			this.btnPreviewChecked.Text = "印刷プレビュー";
 			this.btnPreviewChecked.Click += new System.EventHandler(this.btnPreviewChecked_Click);
 			// 
-			// btnPreviwNoChecked
+			// btnPreviewNoChecked
 			// 
-			this.btnPreviwNoChecked.Location = new System.Drawing.Point(348, 392);
-			this.btnPreviwNoChecked.Name = "btnPreviwNoChecked";
-			this.btnPreviwNoChecked.Size = new System.Drawing.Size(96, 24);
-			this.btnPreviwNoChecked.TabIndex = 9;
-			this.btnPreviwNoChecked.Text = "印刷プレビュー";
-			this.btnPreviwNoChecked.Click += new System.EventHandler(this.btnPreviwNoChecked_Click);
+			this.btnPreviewNoChecked.Location = new System.Drawing.Point(348, 392);
+			this.btnPreviewNoChecked.Name = "btnPreviewNoChecked";
+			this.btnPreviewNoChecked.Size = new System.Drawing.Size(96, 24);
+			this.btnPreviewNoChecked.TabIndex = 9;
+			this.btnPreviewNoChecked.Text = "印刷プレビュー";
+			this.btnPreviewNoChecked.Click += new System.EventHandler(this.btnPreviewNoChecked_Click);
 			// 
 			// btnExit
 			// 
@@ -308,7 +308,7 @@ namespace Libdb
 			this.btnExit.Size = new System.Drawing.Size(75, 23);
 			this.btnExit.TabIndex = 10;
 			this.btnExit.Text = "終了";
-			this.btnExit.Click += new System.EventHandler(this.button6_Click);
+			this.btnExit.Click += new System.EventHandler(this.btnExit_Click);
 			// 
 			// label10
 			// 
@@ -418,7 +418,7 @@ namespace Libdb
 			this.Controls.Add(this.btnDispChecked);
 			this.Controls.Add(this.btnDispNoChecked);
 			this.Controls.Add(this.label9);
-			this.Controls.Add(this.btnPreviwNoChecked);
+			this.Controls.Add(this.btnPreviewNoChecked);
 			this.Controls.Add(this.label10);
 			this.Controls.Add(this.btnCSVChecked);
 			this.Name = "frmAdTenkenKekkaSyori";
@@ -441,7 +441,7 @@ namespace Libdb
 			// Selects a single day, which becomes the start of the period.
 			mcalBegin.SelectionStart = mcalBegin.SelectionEnd = dtpBegin.Value;
 		}
-		private void button6_Click(object sender, System.EventArgs e)
+		private void btnExit_Click(object sender, System.EventArgs e)
 		{
 			Close();		
 		}
@@ -482,7 +482,7 @@ namespace Libdb
 			myChild.Show();
 		}
 
-		private void btnPreviwNoChecked_Click(object sender, System.EventArgs e)
+		private void btnPreviewNoChecked_Click(object sender, System.EventArgs e)
 		{
 			dvZosyo = new System.Data.DataView(dsNoChecked.蔵書);
 			// Rows are printed in classification order, then by item type code within each
@@ -519,7 +519,7 @@ namespace Libdb
 			System.Data.DataTable dtChecked = CreateCheckedList(mcalBegin.SelectionStart, mcalBegin.SelectionStart.AddDays(duration - 1));
 
 			// ここで統計を計算
-			hoge(dsSource, dsChecked, dsNoChecked, dtChecked);
+			SplitCheckedBooks(dsSource, dsChecked, dsNoChecked, dtChecked);
 			txtCheckedNum.Text = dsChecked.Tables["蔵書"].Rows.Count.ToString();
 			txtNoCheckedNum.Text = dsNoChecked.Tables["蔵書"].Rows.Count.ToString();
 			System.Windows.Forms.Cursor.Current = Cursors.Default;
@@ -586,10 +586,10 @@ namespace Libdb
 		/// Splits every source row into exactly one of the two result sets, so the checked and
 		/// not-checked counts always add up to the source row count.
 		/// </summary>
-		private void hoge(dsZosyo dsSource, dsZosyo dsChk, dsZosyo dsNoChk, System.Data.DataTable dtList)
+		private void SplitCheckedBooks(dsZosyo dsSource, dsZosyo dsChk, dsZosyo dsNoChk, System.Data.DataTable dtList)
 		{
 			dsChk.Clear();
-			dsNoChecked.Clear();
+			dsNoChk.Clear();
 			foreach(System.Data.DataRow dr in dsSource.Tables["蔵書"].Rows)
 			{
 				// A catalogue row counts as checked when its 内部図書番号 is found among the 図書登録番号

@@ -33,7 +33,7 @@ namespace Libdb
 		private System.Windows.Forms.TextBox txtNameFind;
 		private System.Windows.Forms.Button btnNameFind;
 		private System.Windows.Forms.Button btnAddList;
-		private System.Windows.Forms.Button button3;
+		private System.Windows.Forms.Button btnClearList;
 		private System.Data.OleDb.OleDbConnection myConn;
 		private System.Data.OleDb.OleDbDataAdapter daAllUserSel;
 		private System.Data.OleDb.OleDbDataAdapter daDirectSel;
@@ -112,7 +112,7 @@ namespace Libdb
 			this.txtNameFind = new System.Windows.Forms.TextBox();
 			this.btnNameFind = new System.Windows.Forms.Button();
 			this.btnAddList = new System.Windows.Forms.Button();
-			this.button3 = new System.Windows.Forms.Button();
+			this.btnClearList = new System.Windows.Forms.Button();
 			this.btnDelUser = new System.Windows.Forms.Button();
 			this.btnPDFwithClass = new System.Windows.Forms.Button();
 			this.printDocument1 = new System.Drawing.Printing.PrintDocument();
@@ -331,12 +331,12 @@ namespace Libdb
 			this.btnAddList.Text = "印刷リストに追加";
 			this.btnAddList.Click += new System.EventHandler(this.btnAddList_Click);
 
-			this.button3.Location = new System.Drawing.Point(516, 408);
-			this.button3.Name = "button3";
-			this.button3.Size = new System.Drawing.Size(108, 24);
-			this.button3.TabIndex = 14;
-			this.button3.Text = "印刷リスト　全削除";
-			this.button3.Click += new System.EventHandler(this.button3_Click);
+			this.btnClearList.Location = new System.Drawing.Point(516, 408);
+			this.btnClearList.Name = "btnClearList";
+			this.btnClearList.Size = new System.Drawing.Size(108, 24);
+			this.btnClearList.TabIndex = 14;
+			this.btnClearList.Text = "印刷リスト　全削除";
+			this.btnClearList.Click += new System.EventHandler(this.btnClearList_Click);
 
 			this.daAllUserSel.SelectCommand = this.oleDbSelectCommand1;
 			this.daAllUserSel.TableMappings.AddRange(new System.Data.Common.DataTableMapping[] {
@@ -391,7 +391,7 @@ namespace Libdb
 			this.Controls.AddRange(new System.Windows.Forms.Control[] {
 																		  this.btnPDFwithClass,
 																		  this.btnDelUser,
-																		  this.button3,
+																		  this.btnClearList,
 																		  this.btnAddList,
 																		  this.btnNameFind,
 																		  this.txtNameFind,
@@ -554,7 +554,7 @@ namespace Libdb
 			dr["バーコード"] = "a" + nKey + "a";
 		}
 
-		private void button3_Click(object sender, System.EventArgs e)
+		private void btnClearList_Click(object sender, System.EventArgs e)
 		{
 			this.dsUserPrint1.印刷リスト.Clear();
 		}

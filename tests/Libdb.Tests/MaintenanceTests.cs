@@ -118,7 +118,7 @@ namespace Libdb.Tests
 				Assert.Equal("走れメロス", db.Scalar("SELECT 図書名検索用 FROM T_検索テーブル"));
 				// Once the settings name another database, the menu's rebuild fills that one's table.
 				Form1 main = new Form1();
-				TestDb.Dialogs(() => TestDb.Click(main, "menuItem22_Click"), d =>
+				TestDb.Dialogs(() => TestDb.Click(main, "mnuAdAppSetting_Click"), d =>
 				{
 					TestDb.Get<System.Collections.Generic.Dictionary<string, Control>>(d, "fields")["DatabaseFile"].Text = other;
 					TestDb.Click(d, "btnSave_Click");

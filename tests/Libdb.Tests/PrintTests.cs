@@ -116,7 +116,7 @@ namespace Libdb.Tests
 					ComboBox kind = TestDb.Get<ComboBox>(w, "cmbSyubetsu");
 					kind.SelectedIndex = -1;
 					kind.Text = "なし";
-					Assert.Equal("入力されていない項目があります。", TestDb.Messages(() => TestDb.Click(w, "button1_Click")));
+					Assert.Equal("入力されていない項目があります。", TestDb.Messages(() => TestDb.Click(w, "btnExecute_Click")));
 					TestDb.Get<CheckBox>(w, "chkSyubetsu").Checked = false;
 					TestDb.Get<CheckBox>(w, "chkTitle").Checked = true;
 					TestDb.Get<TextBox>(w, "txtTitle").Text = "猫";
@@ -124,7 +124,7 @@ namespace Libdb.Tests
 					TestDb.Get<CheckBox>(w, "chkTourokuNo").Checked = true;
 					TestDb.Get<ComboBox>(w, "cmbTourokuNo").SelectedIndex = 1;
 					TestDb.Get<TextBox>(w, "txtTourokuNoBegin").Text = "2";
-					TestDb.Click(w, "button1_Click");
+					TestDb.Click(w, "btnExecute_Click");
 				});
 				dsPrintReady ds = TestDb.Get<dsPrintReady>(f, "dsPrintReady1");
 				Assert.Equal("猫と犬", ((DataRow)Assert.Single(ds.蔵書.Rows))["図書名"]);
@@ -153,7 +153,7 @@ namespace Libdb.Tests
 				TestDb.Click(f, "btnExecute2_Click");
 				Assert.Equal("51", TestDb.Get<TextBox>(f, "txtCheckedNum").Text);
 				Assert.Equal("1", TestDb.Get<TextBox>(f, "txtNoCheckedNum").Text);
-				TestDb.Click(f, "btnPreviwNoChecked_Click");
+				TestDb.Click(f, "btnPreviewNoChecked_Click");
 				Assert.Equal(1, Preview(f, null, null));
 				// A print after the preview numbers its pages 1/2 and 2/2.
 				TestDb.Click(f, "btnPreviewChecked_Click");
