@@ -954,9 +954,9 @@ namespace Libdb
         {
             switch(m.Msg){
                 case 0x0104: // WM_SYSKEYDOWN
-                    // 121 is the virtual-key code for F10. Returning true consumes the message, so
+                    // WParam is the virtual-key code. Returning true consumes the message, so
                     // the menu bar is not activated and the return form opens instead.
-                    if( m.WParam.ToInt32() == 121){ // F10
+                    if( m.WParam.ToInt32() == (int)Keys.F10){
                        this.ShowHenkyakuDialog();
                        return(true);
                     }

@@ -1291,7 +1291,7 @@ namespace Libdb
             CJalvizaLib.DrawString(e.Graphics, DateTime.Now.ToString("G"), f9, Brushes.Black, r, sf);
             CJalvizaLib.DrawString(e.Graphics, (printPos/ZOSYO_LIST_COUNT + 1).ToString() + " / " + ((dv.Count + ZOSYO_LIST_COUNT - 1)/ZOSYO_LIST_COUNT).ToString(), f9, Brushes.Black, rP, sf);
 
-            e.Graphics.DrawLine(new Pen(Brushes.Black, 1), xDefault, yDefault + 20, xDefault + 180, yDefault + 20);
+            e.Graphics.DrawLine(new Pen(Brushes.Black, 1), xDefault, yDefault + 20, xDefault + CJalvizaLib.A4_PRINT_WIDTH, yDefault + 20);
             // The column header row is drawn before the data rows. Its pos of 0 is not used,
             // because the title branch returns before any row is read.
             printZosyoListOne(e, this.dsPrintReady1, dv, 0, xDefault, yDefault + 15, true);
@@ -1340,7 +1340,7 @@ namespace Libdb
             RectangleF rAuther  = new RectangleF(rTitle.X + rTitle.Width     , y, 31.8f, ZOSYO_LIST_LINE_HEIGHT);  // 31.8f
             RectangleF rTana    = new RectangleF(rAuther.X  + rAuther.Width  , y, 14.5f, ZOSYO_LIST_LINE_HEIGHT);  // 14.5f
             RectangleF rBunrui  = new RectangleF(rTana.X + rTana.Width       , y, 16    , ZOSYO_LIST_LINE_HEIGHT);  // 16 
-            RectangleF rRemark  = new RectangleF(rBunrui.X + rBunrui.Width   , y, x + 180 - rBunrui.X - rBunrui.Width, ZOSYO_LIST_LINE_HEIGHT);
+            RectangleF rRemark  = new RectangleF(rBunrui.X + rBunrui.Width   , y, x + CJalvizaLib.A4_PRINT_WIDTH - rBunrui.X - rBunrui.Width, ZOSYO_LIST_LINE_HEIGHT);
 
             p.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
 
@@ -1497,7 +1497,7 @@ namespace Libdb
             RectangleF[] r = new RectangleF[BARCORD_LABEL_COUNT_V];
             // These are column widths in mm. The last entry starts at the full 180 mm width and is
             // reduced below.
-            float[] w = new float[11] {14, 26.7f, 22.2f, 17.2f, 11, 15.5f, 14.8f, 17, 16, 14, 180};
+            float[] w = new float[11] {14, 26.7f, 22.2f, 17.2f, 11, 15.5f, 14.8f, 17, 16, 14, CJalvizaLib.A4_PRINT_WIDTH};
             Pen p = new Pen(Brushes.Black, 0.1f);
 
             for(int i=0; i<10; i++)
@@ -1539,7 +1539,7 @@ namespace Libdb
                     CJalvizaLib.DrawString(g, strTitle[i], f, Brushes.Black, r[i]);
                 }
 
-                g.DrawLine(p, x, y + 7, x + 180, y + 7);
+                g.DrawLine(p, x, y + 7, x + CJalvizaLib.A4_PRINT_WIDTH, y + 7);
                 // The header height is fixed at 7 mm. It is not measured, so every header string
                 // must fit in two lines of 9 pt.
                 return 7;
@@ -1606,7 +1606,7 @@ namespace Libdb
                     max = fHeight;
                 }
             }
-            if (y + max > 280)
+            if (y + max > CJalvizaLib.A4_PRINT_HEIGHT)
             {
                 return 0;
             }
@@ -1614,7 +1614,7 @@ namespace Libdb
             {
                 CJalvizaLib.DrawString(g, str[i], f2, Brushes.Black, r[i]);
             }
-            g.DrawLine(p, x, y + max + 1, x + 180, y + max + 1);
+            g.DrawLine(p, x, y + max + 1, x + CJalvizaLib.A4_PRINT_WIDTH, y + max + 1);
             return max + 1;
         }
 

@@ -784,7 +784,7 @@ namespace Libdb
 			RectangleF[] rfs = new RectangleF[10];
 			// The last width is a remainder. 180 minus the first nine widths (171.7) leaves 8.3 mm
 			// for the tenth column, so the row spans 180 mm.
-			float[] widths = new float[]{ 20f, 45f, 26.2f, 16f, 25f, 11.5f, 6f, 6f, 16f, 180f};
+			float[] widths = new float[]{ 20f, 45f, 26.2f, 16f, 25f, 11.5f, 6f, 6f, 16f, CJalvizaLib.A4_PRINT_WIDTH};
 
 			Pen pen = new Pen(Brushes.Black, 0.1f);
 
@@ -812,7 +812,7 @@ namespace Libdb
 
 				for(int i = 0 ; i < 10 ; )
 					CJalvizaLib.DrawString(g, strs[i], f, Brushes.Black, rfs[i++]);
-				g.DrawLine(pen, x, y+10+0.5f, x+180, y+10+0.5f);
+				g.DrawLine(pen, x, y+10+0.5f, x+CJalvizaLib.A4_PRINT_WIDTH, y+10+0.5f);
 				// The header is a three-line block of about 10 mm with its rule just below it. The
 				// height returned moves the first book row under the header.
 				return 10.5f;
@@ -844,13 +844,13 @@ namespace Libdb
 				}
 				// 280 mm is the lowest printable line. Returning 0 tells the caller that the page
 				// is full, and the same row is printed first on the next page.
-				if(y + maxHeight > 280)
+				if(y + maxHeight > CJalvizaLib.A4_PRINT_HEIGHT)
 					return 0;
 
 				for(int i = 0 ; i < 10 ; )
 					CJalvizaLib.DrawString(g, strs[i], f, Brushes.Black, rfs[i++]);
 				
-				g.DrawLine(pen, x, y+maxHeight+1, x+180, y+maxHeight+1);
+				g.DrawLine(pen, x, y+maxHeight+1, x+CJalvizaLib.A4_PRINT_WIDTH, y+maxHeight+1);
 				return maxHeight+1;
 			}
 		}

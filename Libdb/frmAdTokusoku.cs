@@ -946,7 +946,7 @@ namespace Libdb
                     Pen pen;
                     pen = new Pen(Brushes.Black, 0.1f);
                     pen.DashStyle = System.Drawing.Drawing2D.DashStyle.DashDotDot;
-                    e.Graphics.DrawLine(pen, x, y, x+180, y);
+                    e.Graphics.DrawLine(pen, x, y, x+CJalvizaLib.A4_PRINT_WIDTH, y);
                 }
                 // 目的の番号のものだけ表示させたい
                 dv.RowFilter = "利用者番号='" + idlist[nextUserPos].ToString() + "'";
@@ -1044,7 +1044,7 @@ namespace Libdb
                     // Cards stack down a column until the next one would reach past 280 mm, then
                     // printing moves to the next column. For example, with x = 200 and a 90 mm
                     // card, 290 > 280, so that card starts the next column.
-                    if (x + height > 280) break;
+                    if (x + height > CJalvizaLib.A4_PRINT_HEIGHT) break;
                     // The arguments are passed swapped: the local x goes in as the card's top edge
                     // and y as its left edge. Within this method x is the running vertical
                     // position down a column, and y is the column's left edge.
