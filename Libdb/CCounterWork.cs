@@ -170,12 +170,10 @@ namespace Libdb{
 		/// Returns null when no user has this number.
 		/// </summary>
 		public object KashidashiSassu(long UserNum){
-			object tempResult;
 			OleDbCommand oleDb = new OleDbCommand("SELECT 現在貸出冊数 FROM 図書館利用者 WHERE 利用者番号 = ?",myConn);
 			
 			oleDb.Parameters.Add(MakeParameter("利用者番号",OleDbType.Integer,UserNum));
-			tempResult = oleDb.ExecuteScalar();
-			return tempResult;
+			return oleDb.ExecuteScalar();
 		}
 		/// <summary>
 		/// その図書が予約対象かどうかを調べる
@@ -185,8 +183,7 @@ namespace Libdb{
 			oleDb.Parameters.Add(MakeParameter("内部図書番号",OleDbType.BigInt,BookNum));
 			// When the book is not found, ExecuteScalar returns null, and Convert.ToBoolean(null)
 			// gives false.
-			bool bRet = Convert.ToBoolean(oleDb.ExecuteScalar());
-			return bRet;
+			return Convert.ToBoolean(oleDb.ExecuteScalar());
 		}
 		/// <summary>
 		/// 対象の蔵書を紛失とする処理 おそらく図書館内限定。

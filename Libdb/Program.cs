@@ -95,7 +95,6 @@ namespace Libdb
         private System.Windows.Forms.MenuItem mnuAdEditTableSearchTable;
         private frmKashi g_fKashi = null;
         private frmHenkyaku g_fHenkyaku = null;
-        ManualResetEvent evCompress = new ManualResetEvent(false);
 
         /// <summary>
         /// 必要なデザイナ変数です。

@@ -756,7 +756,7 @@ namespace Libdb
 			RadioButton rb = (RadioButton)sender;
 			if(!rb.Checked){return;}
 
-			switch(rb.Name.ToString())
+			switch(rb.Name)
 			{
 				case "rdoSyubetsu":
 					this.lblExplain.Text = "リストに追加する図書の登録番号と種別を選択してください";
@@ -896,14 +896,14 @@ namespace Libdb
         /// </summary>
         private void myInitParam()
         {
-            this.daZosyoSel.SelectCommand.Parameters["内部図書番号"].Value = (long)this.lNaibuMin;
-            this.daZosyoSel.SelectCommand.Parameters["内部図書番号1"].Value = (long)this.lNaibuMax;
-            this.daZosyoSel.SelectCommand.Parameters["購入年度"].Value = (long)this.lNendoMin;
-            this.daZosyoSel.SelectCommand.Parameters["購入年度1"].Value = (long)this.lNendoMax;
-            this.daZosyoSel.SelectCommand.Parameters["種別コード"].Value = (long)this.lSyubetsuMin;
-            this.daZosyoSel.SelectCommand.Parameters["種別コード1"].Value = (long)this.lSyubetsuMax;
-            this.daZosyoSel.SelectCommand.Parameters["登録番号"].Value = (long)this.lTorokuNoMin;
-            this.daZosyoSel.SelectCommand.Parameters["登録番号1"].Value = (long)this.lTorokuNoMax;
+            this.daZosyoSel.SelectCommand.Parameters["内部図書番号"].Value = this.lNaibuMin;
+            this.daZosyoSel.SelectCommand.Parameters["内部図書番号1"].Value = this.lNaibuMax;
+            this.daZosyoSel.SelectCommand.Parameters["購入年度"].Value = this.lNendoMin;
+            this.daZosyoSel.SelectCommand.Parameters["購入年度1"].Value = this.lNendoMax;
+            this.daZosyoSel.SelectCommand.Parameters["種別コード"].Value = this.lSyubetsuMin;
+            this.daZosyoSel.SelectCommand.Parameters["種別コード1"].Value = this.lSyubetsuMax;
+            this.daZosyoSel.SelectCommand.Parameters["登録番号"].Value = this.lTorokuNoMin;
+            this.daZosyoSel.SelectCommand.Parameters["登録番号1"].Value = this.lTorokuNoMax;
         }
 
         private void btnExit_Click(object sender, System.EventArgs e)

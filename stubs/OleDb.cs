@@ -356,8 +356,7 @@ namespace System.Data.OleDb
 				}
 				else { sb.Append(c); i++; }
 			}
-			string result = Regex.Replace(sb.ToString(), @"^\s*DELETE\s+\*\s+FROM", "DELETE FROM", RegexOptions.IgnoreCase);
-			return result;
+			return Regex.Replace(sb.ToString(), @"^\s*DELETE\s+\*\s+FROM", "DELETE FROM", RegexOptions.IgnoreCase);
 		}
 
 		[SqliteFunction(Name = "CStr", Arguments = 1, FuncType = FunctionType.Scalar)]
