@@ -615,7 +615,7 @@ namespace Libdb
             {
                 // 主キーは型に注意が必要
                 // 図書のデータ行をはじめに検索しておく
-                longBookNo = longBookNo = System.Convert.ToInt64(drUser["貸出図書番号"]);
+                longBookNo = System.Convert.ToInt64(drUser["貸出図書番号"]);
                 // Find needs 蔵書 to have a primary key on the book number; the key is passed as
                 // Int64 to match it.
                 drTosho = dsTokusoku1.Tables["蔵書"].Rows.Find(longBookNo);
@@ -929,7 +929,7 @@ namespace Libdb
         {
             CAppSetting ap = new CAppSetting();
             ap.LoadAppSetting();
-            bool printsuru_2man = ap.TokusokujoOneUserperPaper;
+            bool oneUserPerPaper = ap.TokusokujoOneUserperPaper;
             List<int> idlist = listOriginalUser(dv);
 
             // 初期値
@@ -939,7 +939,7 @@ namespace Libdb
             for(int loop=0; loop<2; loop++)
             {
                 // １ページ１人指定のとき2回目を印刷しない
-                if (printsuru_2man && loop == 1) break;
+                if (oneUserPerPaper && loop == 1) break;
                 // データを２回目以降印刷する場合には点線を引く
                 if (loop == 1)
                 {
